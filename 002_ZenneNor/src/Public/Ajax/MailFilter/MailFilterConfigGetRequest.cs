@@ -1,0 +1,29 @@
+namespace ZenneNor.Public.Ajax.MailFilter
+{
+	using jsonDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonDataContainer;
+	using jsonRequestDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonRequestDataContainer;
+
+	using JsonFx.Json;
+
+	/// <summary>
+	/// Reads the server's mail filter configuration with a GET and no body.
+	/// </summary>
+	public class MailFilterConfigGetRequest : BaseRequest<MailFilterConfigGetResponse>
+	{
+		public override RequestMethod Method
+		{
+			get
+			{
+				return RequestMethod.Get;
+			}
+		}
+		public override string RelativeURL
+		{
+			get
+			{
+				return "/ajax/mailfilter?action=config";
+			}
+		}
+
+	}
+}

@@ -1,0 +1,7 @@
+using JsonFx.Json;
+
+namespace ZenneNor.Public.Ajax.MailFilter
+{
+    public class MailFilterReorderResponse : BaseResponse
+    {}
+}

@@ -1,0 +1,28 @@
+namespace ZenneNor.Public.Ajax.MailFilter
+{
+    using jsonDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonDataContainer;
+    using jsonRequestDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonRequestDataContainer;
+
+    using JsonFx.Json;
+
+    /// <summary>
+    /// Uses PUT even though it only reads, and its response is parsed as a configuration response.
+    /// </summary>
+    public class MailFilterScriptGetRequest : BaseRequest<MailFilterConfigGetResponse>
+	{
+		public override RequestMethod Method
+		{
+			get
+			{
+				return RequestMethod.Put;
+			}
+		}
+		public override string RelativeURL
+		{
+			get
+			{
+				return "/ajax/mailfilter?action=getscript";
+			}
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using System.Diagnostics;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using System.Runtime.InteropServices;
+using System.Text;
+
+namespace MeldaTo.OX
+{
+    public static class JalleMex
+    {
+        public static bool stopClosingOutlook = false;
+
+        [DllImport("kernel32.dll")]
+        public static extern int FormatMessage(int dwFlags, IntPtr lpSource, int dwMessageId, int dwLanguageId, StringBuilder lpBuffer, int nSize, IntPtr Arguments);
+
+        public static string GetSystemMessage(int errorCode)
+        {
+            int FORMAT_MESSAGE_FROM_SYSTEM = 4096;
+
+            int bufferLength = 512;
+            int dwFlags = FORMAT_MESSAGE_FROM_SYSTEM;
+
+            StringBuilder buffer = new StringBuilder(bufferLength);
+            FormatMessage(dwFlags, IntPtr.Zero, errorCode, 0, buffer, buffer.Capacity, IntPtr.Zero);
+            int length = buffer.Length;
+            if (length > 0 && buffer[length - 1] == '\n')
+            {
+                length--;
+            }
+            if (length > 0 && buffer[length - 1] == '\r')
+            {
+                length--;
+            }
+            buffer.Length = length;
+            return buffer.ToString();
+        }
+
+        public static void StartOutlook(string ProfileName)
+        {
+            Process outlook = new Process();
+
+            outlook.StartInfo = new ProcessStartInfo(GetOutlookPath(), string.Format("/profile \"{0}\"", ProfileName));
+            outlook.Start();
+            outlook.WaitForInputIdle();
+        }
+
+        private static string GetOutlookPath()
+        {
+            RegistryKey key = Registry.LocalMachine;
+            key = key.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\OUTLOOK.EXE");
+            string strOutlookExe = key.GetValue("Path").ToString();
+            key.Close();
+
+            if (!strOutlookExe.EndsWith("\\"))
+                return strOutlookExe = strOutlookExe + @"\" + "OUTLOOK.EXE";
+            else
+                return strOutlookExe = strOutlookExe + "OUTLOOK.EXE";
+        }
+
+        public static bool CloseOutlook(string ErrorMessage, string ProductName)
+        {
+            Process[] olProcess = Process.GetProcessesByName("OUTLOOK");
+
+            foreach (Process p in olProcess)
+            {
+                p.CloseMainWindow();
+
+                DateTime now = DateTime.Now;
+                while (!p.HasExited)
+                {
+                    if (JalleMex.stopClosingOutlook)
+                        return false;
+
+                    TimeSpan diff = DateTime.Now - now;
+                    if (diff.Seconds >= 30)
+                        break;
+                    Thread.Sleep(100);
+                }
+            }
+
+            Thread.Sleep(1000);
+
+            olProcess = null;
+            olProcess = Process.GetProcessesByName("OUTLOOK");
+
+            while (olProcess.Length > 0)
+            {
+                if (MessageBox.Show(ErrorMessage, ProductName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Retry)
+                {
+                    olProcess = null;
+                    olProcess = Process.GetProcessesByName("OUTLOOK");
+                }
+                else
+                    return false;
+            }
+
+            return true;
+        }
+    }
+
+}
