@@ -68,6 +68,8 @@ namespace ZenneNor.Configuration {
 				config = ZenneNor.Configuration.Config.GetDefaults();
 			}
 
+			Public.Ajax.Settings.BypassInvalidCertificates = config.BypassInvalidCertificates;
+
 			// Loaded is set even after a failed load, because config then holds the defaults.
 			HasProfileSpecifics = hasProfileSpecifics;
 			Loaded = true;

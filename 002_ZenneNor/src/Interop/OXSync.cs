@@ -1,11 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-using Outlook = Microsoft.Office.Interop.Outlook;
 using ZenneNor.Public;
-using OXPIM;
 using SYTENOR;
 
 namespace ZenneNor.Interop {
+	using Outlook = Microsoft.Office.Interop.Outlook;
+
 	/// <summary>
 	/// Wraps the sync engine's IOXSync COM interface taken from a root store folder. Profile, user,
 	/// password, server address and user ID are fetched once and then cached; SyncOn is read fresh
@@ -154,7 +154,7 @@ namespace ZenneNor.Interop {
 				Logger.Verbose("Getting IUnknown pointer from PR_IOXSYNC property...");
 				// The property holds a raw IUnknown pointer stored as a long.
 				ptrOXSync = new IntPtr(MAPI.GetPropertyLong(folder, MAPI.PR_IOXSYNC));
-				object test = Marshal.GetTypedObjectForIUnknown(ptrOXSync, typeof(IOXSync));
+				object test = Marshal.GetObjectForIUnknown(ptrOXSync) as IOXSync;
 				if (test == null)
 					throw new ApplicationException("Unable to retrieve IOXSync interface from MAPI object.");
 				oxSync = test as IOXSync;

@@ -98,6 +98,58 @@ namespace SYTENOR {
 	}
 
 	/// <summary>
+	/// A folder of the sync store: its properties as in IOXSimpleProp, and its messages.
+	/// </summary>
+	[ComImport]
+	[Guid("5D1B3E2A-7C4F-4E8B-9A61-2F0C8D4B7E15")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IOXSimpleFolder {
+		void GetIOXSync([MarshalAs(UnmanagedType.Interface)] out IOXSync IOXSync);
+
+		void GetLongProp([In] uint ulTag, out int val);
+
+		void SetLongProp([In] uint ulTag, [In] int val);
+
+		void GetStringProp([In] uint ulTag, [MarshalAs(UnmanagedType.LPWStr)] out string ppwszVal);
+
+		void SetStringProp([In] uint ulTag, [In][MarshalAs(UnmanagedType.LPWStr)] string pwszVal);
+
+		void GetBinProp([In] uint ulTag, [MarshalAs(UnmanagedType.LPStr)] out string ppszHexBin);
+
+		void SetBinProp([In] uint ulTag, [In][MarshalAs(UnmanagedType.LPStr)] string pszHexBin);
+
+		void DeleteProp([In] uint ulTag);
+
+		void DeleteMessage([In][MarshalAs(UnmanagedType.LPStr)] string pszHexEID);
+
+		void MoveMessage([In][MarshalAs(UnmanagedType.LPStr)] string pszHexEID, [In][MarshalAs(UnmanagedType.LPStr)] string pszTargetFolderHexEID);
+	}
+
+	/// <summary>
+	/// A message of the sync store: its properties as in IOXSimpleProp.
+	/// </summary>
+	[ComImport]
+	[Guid("8A4C6F19-3B2D-4D7E-B5A0-6E9F1C2D3B48")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IOXSimpleMessage {
+		void GetIOXSync([MarshalAs(UnmanagedType.Interface)] out IOXSync IOXSync);
+
+		void GetLongProp([In] uint ulTag, out int val);
+
+		void SetLongProp([In] uint ulTag, [In] int val);
+
+		void GetStringProp([In] uint ulTag, [MarshalAs(UnmanagedType.LPWStr)] out string ppwszVal);
+
+		void SetStringProp([In] uint ulTag, [In][MarshalAs(UnmanagedType.LPWStr)] string pwszVal);
+
+		void GetBinProp([In] uint ulTag, [MarshalAs(UnmanagedType.LPStr)] out string ppszHexBin);
+
+		void SetBinProp([In] uint ulTag, [In][MarshalAs(UnmanagedType.LPStr)] string pszHexBin);
+
+		void DeleteProp([In] uint ulTag);
+	}
+
+	/// <summary>
 	/// Values must stay equal to the native ones, starting at 1, because they cross the COM
 	/// boundary as plain integers.
 	/// </summary>
@@ -108,6 +160,7 @@ namespace SYTENOR {
 		OXABEID_RESOURCE = 4
 	}
 
+#if ZENRENOR_COCLASS // a ComImport coclass cannot derive from a class; left out (README)
 	/// <summary>
 	/// Coclass for the add-in object; the externs are supplied by the runtime's COM interop, and
 	/// PreserveSig means each returns the HRESULT instead of throwing.
@@ -126,6 +179,7 @@ namespace SYTENOR {
 		[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
 		public virtual extern int AdjustFolderRights([In][MarshalAs(UnmanagedType.Interface)] IOXSimpleFolder ioxfolder);
 	}
+#endif
 
 	/// <summary>
 	/// Member order fixes the numeric values 0 through 18, which must line up with the native enum.

@@ -196,7 +196,7 @@ namespace ZenneNor.Public.Ajax.Common
                 Set<int>(ref recurrencePosition, value, "RecurrencePosition");
             }
         }
-        [JsonName("recurrence_date_position ")]
+        [JsonName("recurrence_date_position")]
         [DefaultValue(double.MinValue)]
         [OXColumnID(208)]
         public double JsonRecurrenceDatePosition
@@ -258,7 +258,7 @@ namespace ZenneNor.Public.Ajax.Common
                 JsonRecurrenceType = (int)value;
             }
         }
-        [JsonName("change_exceptions ")]
+        [JsonName("change_exceptions")]
         [DefaultValue(null)]
         [OXColumnID(210)]
         public double[] JsonChangeExceptions
@@ -307,7 +307,7 @@ namespace ZenneNor.Public.Ajax.Common
                 JsonChangeExceptions = dateDoubles;
             }
         }
-        [JsonName("delete_exceptions ")]
+        [JsonName("delete_exceptions")]
         [DefaultValue(null)]
         [OXColumnID(211)]
         public double[] JsonDeleteExceptions

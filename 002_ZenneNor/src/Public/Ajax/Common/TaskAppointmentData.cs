@@ -124,7 +124,7 @@ namespace ZenneNor.Public.Ajax.Common
 		/// <summary>
 		/// The JSON name ends in a space, so it only matches a server key spelled the same way.
 		/// </summary>
-		[JsonName("recurrence_date_position ")]
+		[JsonName("recurrence_date_position")]
 		[DefaultValue(Double.MinValue)]
 		[OXColumnID(208)]
 		public double JsonRecurrenceDatePosition
@@ -175,7 +175,7 @@ namespace ZenneNor.Public.Ajax.Common
 		/// <summary>
 		/// The JSON name carries a trailing space, as does delete_exceptions below.
 		/// </summary>
-		[JsonName("change_exceptions ")]
+		[JsonName("change_exceptions")]
 		[DefaultValue(null)]
 		[OXColumnID(210)]
 		public double[] JsonChangeExceptions
@@ -224,7 +224,7 @@ namespace ZenneNor.Public.Ajax.Common
 
 		[JsonIgnore]
 		private double[] jsonDeleteExceptions;
-		[JsonName("delete_exceptions ")]
+		[JsonName("delete_exceptions")]
 		[DefaultValue(null)]
 		[OXColumnID(211)]
 		public double[] JsonDeleteExceptions

@@ -3,8 +3,6 @@ namespace ZenneNor.Public.Ajax.Contacts
 	using JsonFx.Json;
 	using System.Collections.Generic;
 	using System;
-	using jsonDataContainer = DataContainers.JsonDataContainer;
-	using jsonRequestDataContainer = DataContainers.JsonRequestDataContainer;
 
 	public class ContactNewRequest : BaseRequest<ContactNewResponse>
 	{

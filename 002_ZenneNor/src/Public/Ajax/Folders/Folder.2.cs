@@ -1,5 +1,4 @@
 using System;
-using ZenneNor.Util;
 namespace ZenneNor.Public.Ajax.Folders {
 
     /// <summary>

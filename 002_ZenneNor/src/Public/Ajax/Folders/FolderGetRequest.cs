@@ -1,7 +1,5 @@
 namespace ZenneNor.Public.Ajax.Folders
 {
-    using jsonDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonDataContainer;
-    using jsonRequestDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonRequestDataContainer;
     using System.Collections.Generic;
     using JsonFx.Json;
 

@@ -1,5 +1,3 @@
-using jsonDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonDataContainer;
-using jsonRequestDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonRequestDataContainer;
 using System;
 
 namespace ZenneNor.Public.Ajax.MailFilter

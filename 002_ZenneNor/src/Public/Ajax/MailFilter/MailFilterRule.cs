@@ -1,8 +1,6 @@
 namespace ZenneNor.Public.Ajax.MailFilter
 {
 	using System;
-	using jsonDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonDataContainer;
-	using jsonRequestDataContainer = ZenneNor.Public.Ajax.DataContainers.JsonRequestDataContainer;
 
 	using JsonFx.Json;
 	using System.ComponentModel;

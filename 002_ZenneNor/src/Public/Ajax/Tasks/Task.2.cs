@@ -1,4 +1,3 @@
-using ZenneNor.Util;
 namespace ZenneNor.Public.Ajax.Tasks {
 
     /// <summary>

@@ -1,9 +1,6 @@
 using System.ComponentModel;
 using JsonFx.Json;
-using MSOLSyncService.General.Debug;
-using ZenneNor.ZenreNor.WebDAV;
 using ZenneNor.Public.Ajax.Common;
-using ZenneNor.Public.Enums.Tasks;
 using System;
 
 namespace ZenneNor.Public.Ajax.Tasks

@@ -120,7 +120,7 @@ namespace ZenneNor.Public.Ajax.Tasks
         /// </summary>
         [DefaultValue(int.MinValue)]
         [OXColumnID(301)]
-        [JsonName("percent_completed ")]
+        [JsonName("percent_completed")]
         public int PercentCompleted
         {
             get { return percentCompleted; }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using JsonFx.Json;
-using ZenneNor.Public.Ajax.General;
 
 namespace ZenneNor.Public.Ajax.Tasks
 {
