@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ZenneNor.SYTENOR;
+using SYTENOR;
 using Microsoft.Office.Interop.Outlook;
 using Exception = System.Exception;
 

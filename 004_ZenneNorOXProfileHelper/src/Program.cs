@@ -72,7 +72,8 @@ namespace ZenneNor.OXProfileHelper
 					// The message box is parented to whatever window is in the foreground, so it
 					// appears over the caller's window.
 					Program.WindowWrapper wnd = new Program.WindowWrapper(GetForegroundWindow());
-					MessageBox.Show(wnd, sb.ToString(), AssemblyInfo.AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					// Mono's MessageBox takes only its own windows as owner and throws for any other.
+					MessageBox.Show(null != Control.FromHandle(wnd.Handle) ? wnd : null, sb.ToString(), AssemblyInfo.AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 				catch (Exception eMsgBox)
 				{
@@ -621,7 +622,8 @@ namespace ZenneNor.OXProfileHelper
 			string usage = s.ToString();
 			
 			Program.WindowWrapper wnd = new Program.WindowWrapper(GetForegroundWindow());
-			MessageBox.Show(wnd, usage, AssemblyInfo.AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+			// Mono's MessageBox takes only its own windows as owner and throws for any other.
+			MessageBox.Show(null != Control.FromHandle(wnd.Handle) ? wnd : null, usage, AssemblyInfo.AssemblyName, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			
 			// This always returns false, so callers can return its result to signal that argument
 			// processing failed.

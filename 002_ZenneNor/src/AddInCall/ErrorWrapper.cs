@@ -4,7 +4,7 @@ using System.Text;
 using JsonFx.Json;
 using ZenneNor.Interop;
 using ZenneNor.Public;
-using SYTENOR = ZenneNor.Interop.SYTENOR;
+using SYTENOR;
 
 namespace ZenneNor.AddInCall {
     /// <summary>
@@ -860,6 +860,33 @@ namespace ZenneNor.AddInCall {
             }
 
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// "Appointment/Meeting/Contact/Task/Mail/Message" and the message's path; the kind comes
+        /// from the Outlook item, found by entry id or UUID.
+        /// </summary>
+        public static string GetErrorLocation(Error.Message message) {
+            string prefix = ZenneNor.Properties.Resources.ErrorLocationMessage;
+            object item = null;
+            try {
+                item = Utils.GetItem(!string.IsNullOrEmpty(message.EntryID) ? message.EntryID : message.UUID);
+                if (item is Microsoft.Office.Interop.Outlook.AppointmentItem) {
+                    prefix = Microsoft.Office.Interop.Outlook.OlMeetingStatus.olNonMeeting == ((Microsoft.Office.Interop.Outlook.AppointmentItem)item).MeetingStatus
+                        ? ZenneNor.Properties.Resources.ErrorLocationAppointment : ZenneNor.Properties.Resources.ErrorLocationMeeting;
+                } else if (item is Microsoft.Office.Interop.Outlook.ContactItem) {
+                    prefix = ZenneNor.Properties.Resources.ErrorLocationContact;
+                } else if (item is Microsoft.Office.Interop.Outlook.TaskItem) {
+                    prefix = ZenneNor.Properties.Resources.ErrorLocationTask;
+                } else if (item is Microsoft.Office.Interop.Outlook.MailItem) {
+                    prefix = ZenneNor.Properties.Resources.ErrorLocationMail;
+                }
+            } catch (Exception ex) {
+                Tools.LogException(ex, "error getting the erroneous item");
+            } finally {
+                Utils.ReleaseComObject(item);
+            }
+            return string.Format("{0} {1}", prefix, message.Path);
         }
 
         private string GetLastUSMCall() {

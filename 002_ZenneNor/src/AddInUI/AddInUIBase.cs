@@ -7,7 +7,6 @@ using System.Threading;
 using System.Globalization;
 using System.Security.Authentication; 
 
-using Outlook = Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using System.Windows.Forms;
 using System.Xml.XPath;
@@ -19,6 +18,8 @@ using ZenneNor.Interop;
 using ZenneNor.Public.Ajax.Config;
 
 namespace ZenneNor.AddInUI {
+    using Outlook = Microsoft.Office.Interop.Outlook;
+
     /// <summary>
     /// Convenience base class for OX UI implementation.
     /// This class contains all methods of the interface and
@@ -45,6 +46,7 @@ namespace ZenneNor.AddInUI {
         ConfigGetRequest contactCollectFolderRequest = null;
         ConfigGetRequest serverVersionRequest = null;
         ZenneNor.Public.Ajax.Quota.MailQuotaRequest mailQuotaRequest = null;
+        Outlook.Inspectors inspectors = null;
         
         /// <summary>
         /// Instance holding this application's main window handle
@@ -689,6 +691,10 @@ namespace ZenneNor.AddInUI {
 
                 if (!disabled) {
                     SetStatusMessage("");
+                    // Wraps the explorer and each inspector opened later (their integrity checks); the
+                    // field keeps the inspectors collection, so that NewInspector stays connected.
+                    new ZenneNor.Outlook.ExplorerWrapper(explorer);
+                    (inspectors = ZenreNor.Globals.Application.Inspectors).NewInspector += ZenneNor.Outlook.InspectorWrapper.Wrap;
                 }
 
                 // When the version check is off, InitAddInCommands has already started the module

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using ZenneNor.Configuration;
 using ZenneNor.AddInCall;
-using ZenneNor.AddInCall.Error;
+using USMError = ZenneNor.AddInCall.Error.USMError;
 using SYTENOR;
 
 namespace ZenneNor.AddInUI

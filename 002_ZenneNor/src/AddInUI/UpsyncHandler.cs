@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 
-using Outlook = Microsoft.Office.Interop.Outlook;
 using System.Reflection;
 
 using JsonFx.Json;
@@ -24,6 +23,8 @@ using SYTENOR;
 
 namespace ZenneNor.AddInUI
 {
+    using Outlook = Microsoft.Office.Interop.Outlook;
+
     public class UpsyncHandler : IErrorHandler
     {
         private const Int64 DELAY_TIME = 1000;

@@ -296,8 +296,10 @@ namespace ZenneNor.Configuration {
 			// we cache this information, because it doesn't change during runtime
 			get {
 				if (addinPath == null) {
-					System.Uri uri = new Uri(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase));
-					addinPath = uri.LocalPath;
+					// The folder is taken from the local path, not from the URI text: Mono folds the
+					// URI's "file:///" when it is handled as a path.
+					System.Uri uri = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase);
+					addinPath = System.IO.Path.GetDirectoryName(uri.LocalPath);
 				}
 				return addinPath;
 			}

@@ -64,7 +64,7 @@ namespace ZenneNor.Forms {
 		/// <summary>
 		/// Only stores the pattern. It takes effect the next time Format is set to Custom.
 		/// </summary>
-		public string CustomFormat {
+		public new string CustomFormat {
 			get {
 				return customFormat;
 			}

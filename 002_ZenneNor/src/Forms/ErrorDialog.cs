@@ -91,7 +91,7 @@ namespace ZenneNor.Forms
       this.AcceptButton = button2;
       button3.Visible = false;
       button4.Visible = false;
-      labelLocation1.Visible = false;
+      labelLocation1.Visible = true;
       labelLocation2.Text = String.Empty;
       labelLocation2.Visible = false;
       linkLabelLocation1.Text = String.Empty;
@@ -561,7 +561,7 @@ namespace ZenneNor.Forms
         Public.Tools.LogException(exception, "Error showing error details");
       }
     }
-    private static string GetJSON(Error error)
+    internal static string GetJSON(Error error)
     {
       StringBuilder sb = new StringBuilder();
       sb.Capacity = 100000;

@@ -195,7 +195,7 @@ namespace ZenneNor.Forms {
 					button2.Visible = true;
 					button2.Text = ZenneNor.Properties.Resources.ButtonTextRetry;
 					button3.Visible = true;
-					button3.Text = ZenneNor.Properties.Resources.ButtonTextCancel;
+					button3.Text = ZenneNor.Properties.Resources.ButtonTextAbort;
 					break;
 				case System.Windows.Forms.MessageBoxButtons.OKCancel:
 					button1.Visible = true;

@@ -7,8 +7,6 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.Drawing.Text;
 using System.Runtime.InteropServices;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System.Text;
 using System.Collections.Generic;
 using System.Threading;

@@ -122,9 +122,9 @@ namespace ZenneNor.Interop {
                 return creatorEntryId;
             }
             set {
-                // The cache is updated even if the write fails, because SetStringProp logs errors
+                // The cache is updated even if the write fails, because SetBinProp logs errors
                 // and does not rethrow.
-                SetStringProp(MAPI.PR_CREATOR_ENTRYID, value);
+                SetBinProp(MAPI.PR_CREATOR_ENTRYID, value);
                 creatorEntryId = value;
             }
         }

@@ -264,7 +264,7 @@ namespace ZenneNor.Interop {
 		protected virtual void Dispose(bool disposing) {
 			// Clearing the field makes a second Dispose a no-op.
 			if (oxSync != null) {
-				Marshal.ReleaseComObject(oxSync);
+				Utils.ReleaseComObject(oxSync);
 				oxSync = null;
 			}
 		}

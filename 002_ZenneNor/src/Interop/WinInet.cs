@@ -24,7 +24,7 @@ namespace ZenneNor.Interop
         public const Int32 ERROR_INTERNET_INVALID_URL = unchecked((Int32)0x80072EE5);
         public const Int32 ERROR_INTERNET_UNRECOGNIZED_SCHEME = unchecked((Int32)0x80072EE6);
         public const Int32 ERROR_INTERNET_NAME_NOT_RESOLVED = unchecked((Int32)0x80072EE7);
-        public const Int32 ERROR_INTERNET_PROTOCOL_NOT_FOUND = unchecked((Int32)0x80072EF8);
+        public const Int32 ERROR_INTERNET_PROTOCOL_NOT_FOUND = unchecked((Int32)0x80072EE8);
         public const Int32 ERROR_INTERNET_INVALID_OPTION = unchecked((Int32)0x80072EE9);
         public const Int32 ERROR_INTERNET_BAD_OPTION_LENGTH = unchecked((Int32)0x80072EEA);
         public const Int32 ERROR_INTERNET_OPTION_NOT_SETTABLE = unchecked((Int32)0x80072EEB);
@@ -41,7 +41,7 @@ namespace ZenneNor.Interop
         public const Int32 ERROR_INTERNET_BAD_REGISTRY_PARAMETER = unchecked((Int32)0x80072EF6);
         public const Int32 ERROR_INTERNET_NO_DIRECT_ACCESS = unchecked((Int32)0x80072EF7);
         public const Int32 ERROR_INTERNET_NO_CONTEXT = unchecked((Int32)0x80072EF8);
-        public const Int32 ERROR_INTERNET_NO_CALLBACK = unchecked((Int32)0x80072FF9);
+        public const Int32 ERROR_INTERNET_NO_CALLBACK = unchecked((Int32)0x80072EF9);
         public const Int32 ERROR_INTERNET_REQUEST_PENDING = unchecked((Int32)0x80072EFA);
         public const Int32 ERROR_INTERNET_INCORRECT_FORMAT = unchecked((Int32)0x80072EFB);
         public const Int32 ERROR_INTERNET_ITEM_NOT_FOUND = unchecked((Int32)0x80072EFC);

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using ZenneNor;
+using ZenneNor.Public;
 
 namespace ZenneNor.Interop
 {

@@ -18,6 +18,15 @@ namespace ZenneNor.Outlook
 
         public AppointmentItem Item { get; private set; }
 
+        public AppointmentInspectorWrapper(Inspector inspector) : base(inspector)
+        {
+            this.Item = (AppointmentItem)inspector.CurrentItem;
+            this.itemEventProvider = new ItemEvents_10_EventProviderEx(this.Item);
+            this.itemEventProvider.Write += Item_Write;
+            // Unadvises on close (see InspectorWrapper.Closed).
+            this.Closed += id => this.itemEventProvider.Dispose();
+        }
+
         /// <summary>
         /// Runs in the item's Write event. Setting Cancel stops the save. Only the first check that
         /// matches applies, and any exception lets the save go ahead.
@@ -180,13 +189,13 @@ namespace ZenneNor.Outlook
                                 {
                                     try
                                     {
-                                        ZenneNor.SYTENOR.OXABEIDTYPE type;
+                                        SYTENOR.OXABEIDTYPE type;
                                         uint oxid;
                                         ZenreNor.Globals.OXSync.ExtractOXID(rec.EntryID, out type, out oxid);
                                         // A recipient counts as the current user only if it
                                         // resolves to a user ID equal to the configured user ID.
                                         // Groups and resources always count as other participants.
-                                        if (ZenneNor.SYTENOR.OXABEIDTYPE.OXABEID_USER != type ||
+                                        if (SYTENOR.OXABEIDTYPE.OXABEID_USER != type ||
                                             ZenneNor.Configuration.Settings.UserID != oxid.ToString())
                                         {
                                             Logger.Verbose("AppointmentInspector: appointment contains other recipients, assuming 'PrivateWithParticipants'.");

@@ -2,7 +2,6 @@ using System;
 using _Outlook = Microsoft.Office.Interop.Outlook;
 using ZenneNor.Configuration;
 using ZenneNor.Public;
-using ZenneNor.Public.Client.Requests;
 using ZenreNor;
 
 namespace ZenneNor.Outlook
@@ -24,7 +23,27 @@ namespace ZenneNor.Outlook
         }
         #endregion
 
+        #region Constructor
+        public ExplorerWrapper(_Outlook.Explorer explorer)
+        {
+            this.Id = Guid.NewGuid();
+            this.Explorer = explorer;
+            this.Explorer.FolderSwitch += Explorer_FolderSwitch;
+            ((_Outlook.ExplorerEvents_10_Event)this.Explorer).Close += Explorer_Close;
+        }
+        #endregion
+
         #region Events
+        #region close
+        private void Explorer_Close()
+        {
+            if (null != this.Closed)
+            {
+                this.Closed(this.Id);
+            }
+        }
+        #endregion
+
         #region folder switch
         private void Explorer_FolderSwitch()
         {

@@ -2,7 +2,6 @@ using ZenneNor.Forms;
 using ZenneNor.Interop;
 using ZenneNor.Public;
 using ZenneNor.Public.Ajax;
-using ZenneNor.Public.Resources;
 using ZenneNor.Properties;
 using System;
 using System.Collections.Generic;
@@ -57,6 +56,30 @@ namespace ZenneNor.Outlook
         /// </summary>
         public FolderListener(MAPIFolder folder) : this(folder, true)
         {
+        }
+
+        /// <summary>
+        /// Listens to the folder's moves and to subfolders being added or removed; with recursive,
+        /// also to the subfolders it has already (and theirs), as for a folder moved in.
+        /// </summary>
+        public FolderListener(MAPIFolder folder, bool recursive)
+        {
+            Folder = folder;
+            FolderEntryID = folder.EntryID;
+            folderEventProvider = new MAPIFolderEvents_12_EventProviderEx(folder);
+            folderEventProvider.BeforeFolderMove += folderEventProvider_BeforeFolderMove;
+            folderEventProvider.BeforeItemMove += folderEventProvider_BeforeItemMove;
+            folderListeners = new Dictionary<string, FolderListener>();
+            folders = folder.Folders;
+            folders.FolderAdd += folders_FolderAdd;
+            folders.FolderRemove += folders_FolderRemove;
+            if (recursive)
+            {
+                foreach (MAPIFolder subfolder in folders)
+                {
+                    folders_FolderAdd(subfolder);
+                }
+            }
         }
 
         public MAPIFolder Folder { get; private set; }

@@ -19,6 +19,18 @@ namespace ZenneNor.Outlook
 
         #endregion
 
+        #region constructor
+        public MailInspectorWrapper(_Outlook.Inspector inspector) : base(inspector)
+        {
+            this.Item = (_Outlook.MailItem)inspector.CurrentItem;
+            this.itemEventProvider = new ItemEvents_10_EventProviderEx(this.Item);
+            this.itemEventProvider.PropertyChange += Item_PropertyChange;
+            this.itemEventProvider.Write += Item_Write;
+            // Unadvises on close (see InspectorWrapper.Closed).
+            this.Closed += id => this.itemEventProvider.Dispose();
+        }
+        #endregion
+
         #region Events
 
         #region Item_PropertyChange

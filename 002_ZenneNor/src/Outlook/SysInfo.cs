@@ -1,7 +1,6 @@
 using JsonFx.Json;
 using Microsoft.Win32;
 using ZenneNor.Public;
-using ZenneNor.Screens.Profile;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,7 +12,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Forms;
 using ZenneNor.Configuration;
-using Microsoft.WindowsAPICodePack.ApplicationServices;
 using ZenneNor.Properties;
 using ZenneNor.Forms;
 using System.ComponentModel;

@@ -5,7 +5,7 @@ using ZenreNor;
 using ZenneNor;
 using ZenneNor.Forms;
 using ZenneNor.Properties;
-using SYTENOR = OrangeLib.Win59;
+using SYTENOR;
 using ZenneNor.Public;
 using Settings = ZenneNor.Configuration.Settings;
 
@@ -20,6 +20,15 @@ namespace ZenneNor.Outlook
         }
 
         private ItemEvents_10_EventProviderEx itemEventProvider;
+
+        public TaskInspectorWrapper(Inspector inspector) : base(inspector)
+        {
+            Item = (TaskItem)inspector.CurrentItem;
+            itemEventProvider = new ItemEvents_10_EventProviderEx(Item);
+            itemEventProvider.Write += Item_Write;
+            // Unadvises on close (see InspectorWrapper.Closed).
+            Closed += id => itemEventProvider.Dispose();
+        }
 
         private void Item_Write(ref bool Cancel)
         {
@@ -168,7 +177,7 @@ namespace ZenneNor.Outlook
                     {
                         if( (OlRecurrenceType.olRecursWeekly == recPattern.RecurrenceType) &&
                             (0==recPattern.Interval) && 
-                            (OlDaysOfWeek.olWeekdays == recPattern.DayOfWeekMask))
+                            ((OlDaysOfWeek.olMonday | OlDaysOfWeek.olTuesday | OlDaysOfWeek.olWednesday | OlDaysOfWeek.olThursday | OlDaysOfWeek.olFriday) == recPattern.DayOfWeekMask))
                         {
                             // For some reason, we get here in the each-weekday case
                             retVal = true;

@@ -160,6 +160,23 @@ namespace SYTENOR {
 		OXABEID_RESOURCE = 4
 	}
 
+	/// <summary>
+	/// The add-in as the provider calls it; each method returns its HRESULT.
+	/// </summary>
+	[ComImport]
+	[Guid("3B8F4D2C-6A1E-4F7B-9C5D-0E2A7B6C4D19")]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IZenreNor {
+		[PreserveSig]
+		int StatusMessage([In][MarshalAs(UnmanagedType.LPWStr)] string pwszMessage);
+
+		[PreserveSig]
+		int AddinCall([In][MarshalAs(UnmanagedType.LPStr)] string pszFunction, [In][MarshalAs(UnmanagedType.LPStr)] string pszJSONArg, [MarshalAs(UnmanagedType.LPStr)] out string ppszJSONRes);
+
+		[PreserveSig]
+		int AdjustFolderRights([In][MarshalAs(UnmanagedType.Interface)] IOXSimpleFolder ioxfolder);
+	}
+
 #if ZENRENOR_COCLASS // a ComImport coclass cannot derive from a class; left out (README)
 	/// <summary>
 	/// Coclass for the add-in object; the externs are supplied by the runtime's COM interop, and
@@ -229,6 +246,17 @@ namespace SYTENOR {
 		SST_FOLDERCONTENTS_IMPORT,
 		SST_MESSAGE_EXPORT,
 		SST_MESSAGE_IMPORT
+	}
+
+	/// <summary>
+	/// The error dialog's choices as bits, so that the provider can offer several at once.
+	/// </summary>
+	[Flags]
+	public enum ERRORACTION {
+		EA_STOP = 1,
+		EA_RESTORE = 2,
+		EA_DELAY = 4,
+		EA_IGNORE = 8
 	}
 
 	public enum __MIDL___MIDL_itf_ioxstor_0000_0000_0002 {

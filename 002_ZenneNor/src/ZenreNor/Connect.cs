@@ -129,11 +129,11 @@ namespace ZenreNor
                                         // catch, before the UI is created.
                                         Logger.Init(Settings.LogLevel, Settings.LogAutoFlush, Settings.LogTextFile, Settings.LogConsole);
                                 }
-                                catch (System.ArgumentException)
+                                catch (System.ArgumentException ae)
                                 {
                                         Settings.LogLevel = TraceLevel.Verbose;
                                         Logger.Init(Settings.LogLevel, Settings.LogAutoFlush, Settings.LogTextFile, Settings.LogConsole);
-                                        Logger.Error("Error initializing Logger: {0} \r\n Now initialized with LogLevel verbose");
+                                        Logger.Error("Error initializing Logger: {0} \r\n Now initialized with LogLevel verbose", ae.Message);
                                 }
                                 catch (Exception ex)
                                 {
@@ -1036,7 +1036,7 @@ namespace ZenreNor
                         }
                         catch (Exception e)
                         {
-                                Logger.Error("");
+                                Logger.Error("Error refreshing the current folder: {0}", e.Message);
                                 Logger.Verbose(e.StackTrace);
                                 return JsonFx.Json.JsonWriter.Serialize((new ZenneNor.AddInCall.RefreshCurrentFolderResult { Data = false }));
                         }

@@ -17,7 +17,6 @@ namespace ZenreNor {
         public static Microsoft.Office.Interop.Outlook.NameSpace NameSpaceMAPI;
         public static Microsoft.Office.Interop.Outlook.Explorer Explorer;
 
-        public static ZenneNor.Interop.OXPolling Polling;
         public static ZenneNor.Interop.OXSync OXSync;
         public static string ContactCollectFolderID;
 

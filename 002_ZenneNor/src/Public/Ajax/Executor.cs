@@ -69,7 +69,7 @@ namespace ZenneNor.Public.Ajax
                     text = (null != request.PostData) ? client.Post(url, request.PostData, parameters) : client.Post(url, request.PostParameters, parameters);
                     break;
                 case RequestMethod.Put:
-                    text = (null != request.InputStream) ? client.Put(url, parameters, request.InputStream) : client.Put(url, parameters, request.PutData);
+                    text = (null != request.InputStream) ? client.Put(url, parameters, request.InputStream) : client.Put(url, parameters, request.PutData ?? string.Empty);
                     break;
                 case RequestMethod.GetData:
                     response.RawData = client.GetData(url, parameters);
@@ -78,7 +78,7 @@ namespace ZenneNor.Public.Ajax
                     client.GetStream(url, parameters, request.OutputStream);
                     return response;
                 case RequestMethod.PutStream:
-                    client.PutStream(url, parameters, request.PutData, request.OutputStream);
+                    client.PutStream(url, parameters, request.PutData ?? string.Empty, request.OutputStream);
                     return response;
             }
             // A bare array (the answers of a multiple call) is kept as text only.
