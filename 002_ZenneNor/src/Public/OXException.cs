@@ -10,7 +10,7 @@ namespace ZenneNor.Public
     public class OXException : Exception
     {
         public OXException(BaseResponse response)
-            : base(string.Format("{0} ({1}, {2})", ReplaceParams(response.Error, response.ErrorParams), response.Code, response.ErrorId))
+            : base(response.GetErrorMessage())
         {
             this.Response = response;
         }

@@ -72,29 +72,15 @@ namespace ZenneNor.Public.Ajax
     }
 
     /// <summary>
-    /// The fields every server answer may carry; "error" marks a failed call.
+    /// Every server answer: the server's error fields (an answer with "error" failed), its
+    /// timestamp, and the raw answer.
     /// </summary>
-    public class BaseResponse : IAJAXResponse
+    public class BaseResponse : ZenneNor.Public.Ajax.Common.OXError, IAJAXResponse
     {
         public bool HasErrors
         {
             get { return !string.IsNullOrEmpty(this.Error); }
         }
-
-        [JsonName("error")]
-        public string Error { get; set; }
-
-        [JsonName("error_params")]
-        public object[] ErrorParams { get; set; }
-
-        [JsonName("code")]
-        public string Code { get; set; }
-
-        [JsonName("error_id")]
-        public string ErrorId { get; set; }
-
-        [JsonName("category")]
-        public int Category { get; set; }
 
         [JsonName("timestamp")]
         public string Timestamp { get; set; }
