@@ -31,6 +31,8 @@ namespace ZenneNor
             {
                 string path = Path.GetFullPath(file);
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
+                // Let go of the open file first: opening it a second time for writing fails.
+                lock (sync) { if (null != writer) writer.Dispose(); writer = null; }
                 newWriter = new StreamWriter(path, true) { AutoFlush = autoFlush };
             }
             lock (sync)

@@ -2,6 +2,7 @@
    copied into the output folder under each file name a DllImport uses (see native.csproj). */
 #include <dlfcn.h>
 #include <stddef.h>
+#include <stdlib.h>
 
 /* --- user32 --- */
 
@@ -25,6 +26,7 @@ void *FindWindow(const void *className, const void *windowName) { return NULL; }
 void *FindWindowW(const void *className, const void *windowName) { return NULL; }
 void *FindWindowExW(void *parent, void *after, const void *className, const void *windowName) { return NULL; }
 long SendMessageW(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
+long SendMessage(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
 
 /* --- kernel32 --- */
 
@@ -43,8 +45,43 @@ unsigned GetShortPathName(const char *longPath, char *shortPath, unsigned size)
 /* No activation contexts: INVALID_HANDLE_VALUE tells the caller to go on without one. */
 void *CreateActCtx(const void *actctx) { return (void *)-1; }
 void *CreateActCtxA(const void *actctx) { return (void *)-1; }
+int ActivateActCtx(void *actctx, unsigned *cookie) { *cookie = 0; return 0; }
+int DeactivateActCtx(unsigned flags, unsigned cookie) { return 0; }
+
+/* Every program counts as a 64-bit Windows program (SCS_64BIT_BINARY). */
+int GetBinaryType(const char *path, unsigned *type) { *type = 6; return 1; }
 
 /* Window geometry and parents are not known here: callers fall back to centring. */
 int GetWindowRect(void *window, void *rect) { return 0; }
 void *GetParent(void *window) { return NULL; }
 int ShowWindow(void *window, int cmdShow) { return 0; }
+
+/* --- MAPI32 --- */
+
+/* A property value as MAPI hands it out: tag, padding, 8 byte value. */
+typedef struct { unsigned tag, pad; long long value; } SPropValue;
+
+/* The host answers property reads and writes of a MAPI object: 0 when it has the property. */
+typedef int (*PropHandler)(void *object, unsigned tag, long long *value, int set);
+static PropHandler handler;
+void SetPropHandler(PropHandler h) { handler = h; }
+
+long HrGetOneProp(void *object, unsigned tag, SPropValue **prop)
+{
+    long long value;
+    *prop = NULL;
+    if (!handler || handler(object, tag, &value, 0))
+        return 0x8004010F; /* MAPI_E_NOT_FOUND */
+    *prop = malloc(sizeof(SPropValue));
+    (*prop)->tag = tag;
+    (*prop)->pad = 0;
+    (*prop)->value = value;
+    return 0;
+}
+
+long HrSetOneProp(void *object, SPropValue *prop)
+{
+    return handler && !handler(object, prop->tag, &prop->value, 1) ? 0 : 0x80004005;
+}
+
+void MAPIFreeBuffer(void *buffer) { free(buffer); }

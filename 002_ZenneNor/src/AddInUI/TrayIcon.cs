@@ -309,7 +309,9 @@ namespace ZenneNor.AddInUI
             t.GetField( "text", hidden ).SetValue( ni, text );
 
             // if not null (that is, visible), call method to update text
-            if ( (bool)t.GetField( "added", hidden ).GetValue( ni ) )
+            // (Mono's NotifyIcon has no "added" field: there the new text shows with its next update)
+            FieldInfo added = t.GetField( "added", hidden );
+            if ( null != added && (bool)added.GetValue( ni ) )
                 t.GetMethod( "UpdateIcon", hidden ).Invoke( ni, new object[] { true } );
         }
 

@@ -1,0 +1,231 @@
+// Stand-in for Outlook's windows: the explorer with the folder tree, what the add-in adds (ribbon
+// buttons from GetCustomUI for version 14 and later, else its command bars as menu and toolbar),
+// folder Properties with the pages the add-in adds, Work offline, and a panel that makes the sync
+// provider's calls into the add-in; items open in a simple inspector.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using System.Xml.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
+using OfficeModel;
+using SYTENOR;
+
+namespace OutlookHost
+{
+    public class Explorer : Form
+    {
+        readonly Host host;
+        readonly TreeView tree = new TreeView { Dock = DockStyle.Left, Width = 250, HideSelection = false };
+        readonly ListBox items = new ListBox { Dock = DockStyle.Fill, FormattingEnabled = true };
+        readonly FlowLayoutPanel ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+        readonly MenuStrip menu = new MenuStrip();
+        readonly TextBox function = new TextBox { Text = "GetVersion", Width = 140 }, json = new TextBox { Text = "{}", Width = 300 };
+        readonly TextBox output = new TextBox { Dock = DockStyle.Bottom, Height = 110, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
+        // The command bar controls shown and the items that show them.
+        readonly List<Tuple<ToolStripItem, MCommandBarControl>> shown = new List<Tuple<ToolStripItem, MCommandBarControl>>();
+
+        public Explorer(Host host)
+        {
+            this.host = host;
+            Text = host.App.Explorer.Caption;
+            Size = new Size(950, 600);
+            var offline = new ToolStripMenuItem("Work offline") { CheckOnClick = true };
+            offline.CheckedChanged += (s, e) => host.App.Session.Offline = offline.Checked;
+            menu.Items.Add(new ToolStripMenuItem("File", null, offline, new ToolStripMenuItem("Exit", null, (s, e) => Close())));
+            tree.ContextMenuStrip = new ContextMenuStrip();
+            tree.ContextMenuStrip.Items.Add("Properties", null, (s, e) => ShowProperties((MFolder)tree.SelectedNode.Tag));
+            tree.NodeMouseClick += (s, e) => tree.SelectedNode = e.Node;
+            tree.AfterSelect += (s, e) => ShowFolder((MFolder)e.Node.Tag);
+            items.Format += (s, e) => e.Value = ((MItem)e.ListItem).Subject;
+            items.DoubleClick += (s, e) => (items.SelectedItem as MItem)?.Display();
+            host.App.Inspectors.NewInspector += i => new Inspector(host.App, (MInspector)i).Show(this);
+            if (host.Provider != null)
+                host.Provider.Logged += line => { if (IsHandleCreated) BeginInvoke((Action)(() => output.AppendText("provider: " + line + "\r\n"))); };
+
+            var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            panel.Controls.Add(new Label { Text = "Provider:", AutoSize = true, Anchor = AnchorStyles.Left });
+            panel.Controls.AddRange(new Control[] { function, json,
+                Button("AddinCall", () => { int rc = ((IZenreNor)host.AddIn).AddinCall(function.Text, json.Text, out string result); return Hex(rc) + " " + result; }),
+                Button("StatusMessage", () => Hex(((IZenreNor)host.AddIn).StatusMessage(json.Text))),
+                Button("AdjustFolderRights", () => Hex(((IZenreNor)host.AddIn).AdjustFolderRights(host.Provider == null || tree.SelectedNode == null ? null
+                    : new SimpleObject(host.Provider, ((MFolder)tree.SelectedNode.Tag).EntryID)))) });
+            Controls.Add(items);
+            Controls.Add(tree);
+            Controls.Add(panel);
+            Controls.Add(output);
+            if (new Version(host.App.Version).Major >= 14) AddRibbon();
+            else AddCommandBars();
+            Controls.Add(menu);
+            MainMenuStrip = menu;
+            foreach (MFolder folder in host.App.Session.Folders) tree.Nodes.Add(Node(folder));
+            tree.ExpandAll();
+            FormClosed += (s, e) => host.Close();
+            // Outlook's message loop also runs what the add-in queues on the UI thread's dispatcher.
+            var pump = new Timer { Interval = 200, Enabled = true };
+            pump.Tick += (s, e) =>
+            {
+                var frame = new DispatcherFrame();
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, (Action)(() => frame.Continue = false));
+                Dispatcher.PushFrame(frame);
+            };
+        }
+
+        static string Hex(int rc) => "0x" + rc.ToString("X8");
+
+        Button Button(string name, Func<string> call)
+        {
+            var button = new Button { Text = name, AutoSize = true };
+            button.Click += (s, e) => output.AppendText(name + ": " + call() + "\r\n");
+            return button;
+        }
+
+        static TreeNode Node(MFolder folder) => new TreeNode(folder.Name, folder.Folders.List.Select(Node).ToArray()) { Tag = folder };
+
+        void ShowFolder(MFolder folder)
+        {
+            host.App.Explorer.CurrentFolder = folder;
+            items.DataSource = folder.Items.List.ToList();
+        }
+
+        // The ribbon: a button for each button and toggle button of the add-in's XML, the tab's
+        // label in front; labels, enabled and visible come from the get* callbacks.
+        void AddRibbon()
+        {
+            string xml = ((IRibbonExtensibility)host.AddIn).GetCustomUI("Microsoft.Outlook.Explorer");
+            if (xml == null) return;
+            XElement root = XElement.Parse(xml);
+            foreach (XElement e in root.Descendants().Where(x => x.Name.LocalName == "tab" || x.Name.LocalName == "button" || x.Name.LocalName == "toggleButton"))
+            {
+                Control c = e.Name.LocalName == "tab" ? new Label { Font = new Font(Font, FontStyle.Bold), Anchor = AnchorStyles.Left }
+                    : e.Name.LocalName == "button" ? new Button() : (Control)new CheckBox { Appearance = Appearance.Button };
+                c.AutoSize = true;
+                c.Tag = e;
+                c.Click += (s, a) => { if (c is ButtonBase && (string)e.Attribute("onAction") is string action) host.Call(action, Ctl(e), (c as CheckBox)?.Checked ?? false, false); };
+                ribbon.Controls.Add(c);
+            }
+            Controls.Add(ribbon);
+            if ((string)root.Attribute("onLoad") is string onLoad)
+            {
+                var ui = new MRibbonUI();
+                ui.Invalidated += () => { if (IsHandleCreated) BeginInvoke((Action)RefreshRibbon); else RefreshRibbon(); };
+                host.Call(onLoad, ui);
+            }
+            RefreshRibbon();
+        }
+
+        static MRibbonControl Ctl(XElement e) => new MRibbonControl((string)e.Attribute("id"));
+
+        object Callback(XElement e, string name) => (string)e.Attribute(name) is string method ? host.Call(method, Ctl(e)) : null;
+
+        void RefreshRibbon()
+        {
+            foreach (Control c in ribbon.Controls)
+            {
+                var e = (XElement)c.Tag;
+                c.Text = (Callback(e, "getLabel") as string ?? (string)e.Attribute("label") ?? (string)e.Attribute("id")).Replace("&", "&&");
+                c.Enabled = Callback(e, "getEnabled") as bool? ?? true;
+                c.Visible = e.AncestorsAndSelf().All(x => Callback(x, "getVisible") as bool? ?? (string)x.Attribute("visible") != "false");
+            }
+        }
+
+        // Command bars: the menu bar's popups join the menu, the add-in's bars become toolbars;
+        // a timer keeps caption, enabled and visible as the add-in sets them.
+        void AddCommandBars()
+        {
+            foreach (MCommandBarControl c in host.App.Explorer.CommandBars.ActiveMenuBar.Controls) menu.Items.Add(Item(c, true));
+            foreach (MCommandBar bar in host.App.Explorer.CommandBars.List.Where(b => b.Id == 1))
+            {
+                var strip = new ToolStrip { Tag = bar };
+                foreach (MCommandBarControl c in bar.Controls) strip.Items.Add(Item(c, false));
+                Controls.Add(strip);
+            }
+            var timer = new Timer { Interval = 500, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                foreach (var t in shown)
+                {
+                    t.Item1.Text = t.Item2.Caption;
+                    t.Item1.Enabled = t.Item2.Enabled;
+                    t.Item1.Available = t.Item2.Visible;
+                }
+                foreach (ToolStrip strip in Controls.OfType<ToolStrip>().Where(x => x.Tag is MCommandBar)) strip.Visible = ((MCommandBar)strip.Tag).Visible;
+            };
+        }
+
+        ToolStripItem Item(MCommandBarControl c, bool inMenu)
+        {
+            ToolStripItem item = inMenu ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripButton();
+            if (c is MCommandBarPopup popup)
+                foreach (MCommandBarControl child in popup.Controls) ((ToolStripMenuItem)item).DropDownItems.Add(Item(child, true));
+            else
+                item.Click += (s, e) => ((MCommandBarButton)c).Execute();
+            shown.Add(Tuple.Create(item, c));
+            return item;
+        }
+
+        // Properties: the pages the add-in adds for the folder, each on a tab that is its site.
+        void ShowProperties(MFolder folder)
+        {
+            MPropertyPages pages = host.App.Session.FireOptionsPagesAdd(folder);
+            using (var sheet = new Form { Text = folder.Name + " Properties", Size = new Size(560, 560), StartPosition = FormStartPosition.CenterParent })
+            {
+                var tabs = new TabControl { Dock = DockStyle.Fill };
+                var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+                var apply = new Button { Text = "Apply", Enabled = false };
+                Action applyAll = () => { foreach (PropertyPage page in pages.List) if (page.Dirty) page.Apply(); apply.Enabled = false; };
+                apply.Click += (s, e) => applyAll();
+                var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+                buttons.Controls.AddRange(new Control[] { apply, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel }, ok });
+                tabs.TabPages.Add(new TabPage("General") { Controls = { new Label { Text = folder.FullFolderPath, AutoSize = true, Location = new Point(10, 10) } } });
+                for (int i = 0; i < pages.Count; i++)
+                {
+                    var site = new PageSite { Text = pages.Titles[i] };
+                    site.StatusChange += () => apply.Enabled = pages.List.OfType<PropertyPage>().Any(p => p.Dirty);
+                    ((Control)pages.List[i]).Dock = DockStyle.Fill;
+                    site.Controls.Add((Control)pages.List[i]);
+                    tabs.TabPages.Add(site);
+                }
+                sheet.Controls.Add(tabs);
+                sheet.Controls.Add(buttons);
+                sheet.AcceptButton = ok;
+                if (sheet.ShowDialog(this) == DialogResult.OK) applyAll();
+            }
+        }
+
+        class PageSite : TabPage, PropertyPageSite
+        {
+            public event Action StatusChange;
+            public void OnStatusChange() => StatusChange?.Invoke();
+        }
+    }
+
+    // An item's window: Save raises the item's Write, Close its Close.
+    class Inspector : Form
+    {
+        public Inspector(MApplication app, MInspector inspector)
+        {
+            var item = (MItem)inspector.CurrentItem;
+            Text = inspector.Caption + " - Inspector";
+            Size = new Size(420, 160);
+            var subject = new TextBox { Text = item.Subject, Dock = DockStyle.Top };
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            var save = new Button { Text = "Save" };
+            save.Click += (s, e) => { item.Subject = subject.Text; item.Save(); };
+            var close = new Button { Text = "Close" };
+            close.Click += (s, e) => Close();
+            buttons.Controls.AddRange(new Control[] { save, close });
+            Controls.Add(subject);
+            Controls.Add(buttons);
+            FormClosing += (s, e) =>
+            {
+                if (!app.Inspectors.List.Contains(inspector)) return;
+                inspector.CloseWindow(OlInspectorClose.olDiscard);
+                e.Cancel = app.Inspectors.List.Contains(inspector);
+            };
+        }
+    }
+}
