@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using OfficeModel;
 using OutlookHost;
 using ProfMan;
@@ -53,6 +54,14 @@ namespace ZenneNor.Tests
                 for (int i = 0; i < 100 && !ids.All(id => connect.GetEnabled(new MRibbonControl(id))); i++)
                     Thread.Sleep(100);
                 Assert.All(ids.Append("OptionsButton"), id => Assert.True(connect.GetEnabled(new MRibbonControl(id))));
+                Assert.All(ids, id => Assert.True(connect.GetVisible(new MRibbonControl(id)) && !string.IsNullOrEmpty(connect.GetLabel(new MRibbonControl(id)))));
+                // The command's dialog opens; it is closed once it is up.
+                string opened = null;
+                EventHandler close = (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) { opened = form.GetType().Name; form.Close(); } };
+                Application.Idle += close;
+                try { connect.OnAction(new MRibbonControl("MailfilterButton")); }
+                finally { Application.Idle -= close; }
+                Assert.Equal("MailFilterDialog", opened);
             }
             finally { server.Stop(); ProfManLoader.new_Profiles().Delete("HostEnabled"); }
         }
