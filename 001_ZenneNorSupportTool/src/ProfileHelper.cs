@@ -125,7 +125,7 @@ namespace ZenneNor.SupportTool
             foreach (IProfile profile in oxtenderProfiles)
             {
                 oxProfile = new OXtenderProfile(profile);
-                accountID = GetAccountID(oxProfile.Username, oxProfile.ServerURL);
+                accountID = GetAccountID(oxProfile.ServerURL, oxProfile.Username);
                 if (!result.ContainsKey(accountID))
                 {
                     result[accountID] = new List<IProfile>();
@@ -227,7 +227,7 @@ namespace ZenneNor.SupportTool
             contextReferenceFile = Path.Combine(cacheFilePath, "ctx.ini");
             if (!File.Exists(contextReferenceFile))
             {
-                Logger.Info("File '{0}' not found, no further info available.", cacheFilePath);
+                Logger.Info("File '{0}' not found, no further info available.", contextReferenceFile);
                 return;
             }
 
@@ -262,7 +262,7 @@ namespace ZenneNor.SupportTool
             contextReferenceFile = Path.Combine(cacheFilePath, "ctx.ini");
             if (!File.Exists(contextReferenceFile))
             {
-                Logger.Info("File '{0}' not found, no further info available.", cacheFilePath);
+                Logger.Info("File '{0}' not found, no further info available.", contextReferenceFile);
                 return result.ToArray();
             }
             // Each line is taken as an encoded cache file name and returned unchanged when it

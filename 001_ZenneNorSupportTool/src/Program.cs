@@ -29,7 +29,7 @@ namespace ZenneNor.SupportTool
                             _zenreNorDir = rkey.GetValue("InstallDir") as string;
                         }
                     } catch (Exception e) {
-                        Console.WriteLine(e.ToString(), "error getting zenrenor directory");
+                        Console.WriteLine("error getting zenrenor directory: {0}", e);
                     }
 
                 }
@@ -157,7 +157,7 @@ namespace ZenneNor.SupportTool
                     }
                 }
             }catch(Exception e){
-                Console.WriteLine(e.ToString(), "error resolving assembly");
+                Console.WriteLine("error resolving assembly: {0}", e);
             }
             // Null means the assembly was not resolved here.
             return assembly;

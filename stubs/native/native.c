@@ -2,6 +2,7 @@
    copied into the output folder under each file name a DllImport uses (see native.csproj). */
 #include <dlfcn.h>
 #include <stddef.h>
+#include <stdio.h>
 #include <stdlib.h>
 
 /* --- user32 --- */
@@ -27,6 +28,7 @@ void *FindWindowW(const void *className, const void *windowName) { return NULL; 
 void *FindWindowExW(void *parent, void *after, const void *className, const void *windowName) { return NULL; }
 long SendMessageW(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
 long SendMessage(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
+int SetForegroundWindow(void *window) { return 0; }
 
 /* --- kernel32 --- */
 
@@ -40,6 +42,13 @@ unsigned GetShortPathName(const char *longPath, char *shortPath, unsigned size)
         for (unsigned i = 0; i <= n; i++)
             shortPath[i] = longPath[i];
     return n < size ? n : n + 1;
+}
+
+/* There is no system message table: the message names the code. */
+unsigned FormatMessage(unsigned flags, const void *source, unsigned id, unsigned language, char *buffer, unsigned size, void *args)
+{
+    int n = snprintf(buffer, size, "System error %u.", id);
+    return n > 0 && (unsigned)n < size ? (unsigned)n : 0;
 }
 
 /* No activation contexts: INVALID_HANDLE_VALUE tells the caller to go on without one. */

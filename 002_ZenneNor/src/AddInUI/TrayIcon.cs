@@ -133,7 +133,7 @@ namespace ZenneNor.AddInUI
                 // password is encrypted before it goes on the command line.
                 string Argument = "-username " + QuoteArgument(Configuration.Settings.Username) + " -password " +
 
-                                        QuoteArgument(OXCrypt.EncryptString(Configuration.Settings.Password, "ENCRYPTION_KEY_PLACEHOLDER")) +
+                                        QuoteArgument(OXCrypt.EncryptString(Configuration.Settings.Password, "UPDATER_KEY_PLACEHOLDER")) +
 
                                         " -downloadurl " + QuoteArgument(ZenreNor.Globals.updateDownloadURL) + " -availableaddinversion " + QuoteArgument(ZenreNor.Globals.updateAvailableVersion) +
                                         " -profilename " + QuoteArgument(Settings.ProfileName) + " -productname " + QuoteArgument(Configuration.Settings.ProductName) + " -md5 " + QuoteArgument(ZenreNor.Globals.updateMD5);

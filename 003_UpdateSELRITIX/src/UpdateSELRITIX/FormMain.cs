@@ -13,6 +13,7 @@ using System.Security.Cryptography;
 using Microsoft.Win32;
 
 using ZenneNor;
+using MeldaTo;
 using MeldaTo.OX;
 
 namespace UpdateSELRITIX
@@ -65,8 +66,9 @@ namespace UpdateSELRITIX
         private void FormMain_Load(object sender, EventArgs e)
         {
             // determine logging location
-            RegistryKey mainKey = Registry.CurrentUser.OpenSubKey(@"Software\ZenneNor\MelteTec2");
-            string oxDataDir = mainKey.GetValue("DataDir") as string;
+            // the add-in keeps DataDir under its own key; without that key the log goes beside the updater
+            RegistryKey mainKey = Registry.CurrentUser.OpenSubKey(ZenneNor.Configuration.Config.GetDefaults().RegistryKey);
+            string oxDataDir = mainKey == null ? null : mainKey.GetValue("DataDir") as string;
 
             if (!String.IsNullOrEmpty(oxDataDir))
             {
@@ -79,7 +81,8 @@ namespace UpdateSELRITIX
                 msiLogFile = Path.Combine(Application.StartupPath, "ZenreNorUpdateMSI.log");
             }
 
-            mainKey.Close();
+            if (mainKey != null)
+                mainKey.Close();
 
             try
             {

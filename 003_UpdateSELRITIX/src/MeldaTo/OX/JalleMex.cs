@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
@@ -52,7 +53,13 @@ namespace MeldaTo.OX
             RegistryKey key = Registry.LocalMachine;
             key = key.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\OUTLOOK.EXE");
             string strOutlookExe = key.GetValue("Path").ToString();
+            // The key's default value is the program's full path; Path + "\OUTLOOK.EXE" names no file
+            // where paths use '/' and are case-sensitive (Mono).
+            string strFullPath = key.GetValue("") as string;
             key.Close();
+
+            if (File.Exists(strFullPath))
+                return strFullPath;
 
             if (!strOutlookExe.EndsWith("\\"))
                 return strOutlookExe = strOutlookExe + @"\" + "OUTLOOK.EXE";
@@ -60,9 +67,23 @@ namespace MeldaTo.OX
                 return strOutlookExe = strOutlookExe + "OUTLOOK.EXE";
         }
 
+        // Mono names a managed program's process after the runtime (mono-sgen): there the Outlook
+        // stand-in ("mono OUTLOOK.exe") is found by its command line.
+        private static Process[] GetOutlookProcesses()
+        {
+            List<Process> found = new List<Process>(Process.GetProcessesByName("OUTLOOK"));
+            foreach (Process p in Process.GetProcessesByName("mono-sgen"))
+            {
+                string cmdline = "/proc/" + p.Id + "/cmdline";
+                if (File.Exists(cmdline) && Array.Exists(File.ReadAllText(cmdline).Split('\0'), a => Path.GetFileName(a).Equals("OUTLOOK.exe", StringComparison.OrdinalIgnoreCase)))
+                    found.Add(p);
+            }
+            return found.ToArray();
+        }
+
         public static bool CloseOutlook(string ErrorMessage, string ProductName)
         {
-            Process[] olProcess = Process.GetProcessesByName("OUTLOOK");
+            Process[] olProcess = GetOutlookProcesses();
 
             foreach (Process p in olProcess)
             {
@@ -84,14 +105,14 @@ namespace MeldaTo.OX
             Thread.Sleep(1000);
 
             olProcess = null;
-            olProcess = Process.GetProcessesByName("OUTLOOK");
+            olProcess = GetOutlookProcesses();
 
             while (olProcess.Length > 0)
             {
                 if (MessageBox.Show(ErrorMessage, ProductName, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Retry)
                 {
                     olProcess = null;
-                    olProcess = Process.GetProcessesByName("OUTLOOK");
+                    olProcess = GetOutlookProcesses();
                 }
                 else
                     return false;
