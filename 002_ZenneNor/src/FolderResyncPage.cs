@@ -242,9 +242,9 @@ namespace ZenneNor
             this.buttonResync.Text = ZenneNor.Properties.Resources.ResyncButton;
 
             // The version check runs on every load. An unparsable version string throws out of the
-            // Load handler.
+            // Load handler; without a version (VersionCheck off) the subfolder option stays hidden.
             string usmVersion = Globals.USMVersionClean;
-            bool subresync = this.resyncSubfoldersSupported(usmVersion);
+            bool subresync = usmVersion != null && this.resyncSubfoldersSupported(usmVersion);
             if (subresync)
             {
                 this.checkBoxSubFolder.Text = ZenneNor.Properties.Resources.ResyncSubfolders;

@@ -14,6 +14,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
 using OfficeModel;
 using ProfMan;
+using SYTENOR;
 using ZenneNor.Interop.Extensibility;
 
 namespace OutlookHost
@@ -54,16 +55,32 @@ namespace OutlookHost
             }
         }
 
-        // The user's id on the server: the user whose address starts with the login name.
-        static int ServerUserID(string url, string user, string password)
+        // The user's id on the server: the user whose address starts with the login name. The
+        // server's users and groups also make the global address list, with the provider's entry ids.
+        int ServerUserID(string url, string user, string password)
         {
             try
             {
                 string server = url.Replace("usm-json", "").TrimEnd('/');
                 WebClient web = new WebClient();
                 string session = (string)JObject.Parse(web.UploadString(server + "/ajax/login?action=login", "name=" + Uri.EscapeDataString(user) + "&password=" + Uri.EscapeDataString(password)))["session"];
-                return (int)JObject.Parse(web.DownloadString(server + "/ajax/user?action=all&columns=1,610&session=" + session))["data"]
-                    .First(row => row[1].Any(a => ((string)a).StartsWith(user + "@")))[0];
+                JToken users = JObject.Parse(web.DownloadString(server + "/ajax/user?action=all&columns=1,610,500,555&session=" + session))["data"];
+                MAddressEntry Entry(OXABEIDTYPE type, JToken id, JToken name, JToken address, OlDisplayType display = OlDisplayType.olUser)
+                {
+                    Provider.OX2ABEID(type, (uint)id, out string hex);
+                    return new MAddressEntry { ID = hex, Name = (string)name, Address = (string)address, DisplayType = display };
+                }
+                var gal = new MAddressList { Name = "Global Address List", ID = "00000000A106C2C581964492A3CAC9DAF473A216" };
+                gal.AddressEntries.List.AddRange(users.Select(u => Entry(OXABEIDTYPE.OXABEID_USER, u[0], u[2], u[3])));
+                foreach (JToken g in JObject.Parse(web.UploadString(server + "/ajax/group?action=search&session=" + session, "PUT", "{}"))["data"])
+                {
+                    MAddressEntry group = Entry(OXABEIDTYPE.OXABEID_GROUP, g["id"], g["display_name"], null, OlDisplayType.olDistList);
+                    group.Members = new MAddressEntries();
+                    group.Members.List.AddRange(gal.AddressEntries.List.Where(e => e.DisplayType == OlDisplayType.olUser && g["members"].Any(m => Entry(OXABEIDTYPE.OXABEID_USER, m, null, null).ID == e.ID)));
+                    gal.AddressEntries.List.Add(group);
+                }
+                App.Session.AddressLists.List.Add(gal);
+                return (int)users.First(row => row[1].Any(a => ((string)a).StartsWith(user + "@")))[0];
             }
             catch { return 0; }
         }
@@ -97,6 +114,7 @@ namespace OutlookHost
             Add(null, null, null, "1", 5, 1, "[]");
             Add(root, "Inbox", OlDefaultFolders.olFolderInbox, "default0/INBOX", 7, all, own, "Welcome to OXtender 2");
             Add(root, "Sent Items", null, "default0/Sent", 7, all, own);
+            Add(root, "Drafts", OlDefaultFolders.olFolderDrafts, "default0/Drafts", 7, all, own);
             Add(root, "Deleted Items", OlDefaultFolders.olFolderDeletedItems, "default0/Trash", 7, all, own);
             Add(root, "Calendar", OlDefaultFolders.olFolderCalendar, "24", 1, all, own, "Team meeting");
             Add(root, "Contacts", OlDefaultFolders.olFolderContacts, "25", 1, all, own, "Berg, Anna");

@@ -102,7 +102,8 @@ namespace OutlookHost
         public void GetBinProp(uint tag, out string val) => val = (string)provider.Get(EntryID, tag);
         public void SetBinProp(uint tag, string val) => provider.Props(EntryID)[tag] = val;
         public void DeleteProp(uint tag) => provider.Props(EntryID).Remove(tag);
-        public void DeleteMessage(string entryID) => ((MItem)provider.NameSpace.GetItemFromID(entryID)).Delete();
+        // Deleted in the store, as the provider does: no move, so no BeforeItemMove.
+        public void DeleteMessage(string entryID) { var item = (MItem)provider.NameSpace.GetItemFromID(entryID); item.Folder.Items.List.Remove(item); }
         public void MoveMessage(string entryID, string target) => ((MItem)provider.NameSpace.GetItemFromID(entryID)).Move((MFolder)provider.NameSpace.GetFolderFromID(target));
     }
 }

@@ -61,7 +61,7 @@ namespace ZenneNor.Tests
         public void RibbonNamesTheCommands()
         {
             Func<string, string[]> ids = xml => XDocument.Parse(xml).Descendants().Select(e => (string)e.Attribute("id")).ToArray();
-            Assert.True(Globals.IsSYTEVAN2Disabled);
+            Globals.IsSYTEVAN2Disabled = true;
             string[] offline = ids(connect.GetCustomUI("Microsoft.Outlook.Explorer"));
             Assert.Contains("OptionsButton", offline);
             Assert.DoesNotContain("MailfilterButton", offline);

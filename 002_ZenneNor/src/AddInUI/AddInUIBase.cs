@@ -582,6 +582,14 @@ namespace ZenneNor.AddInUI {
             //
             // Evaluate Client version
             //
+            if (e.UpdateAvailable) {
+                // What the update balloon's click hands to the updater.
+                Globals.updateDownloadURL = e.DownloadURL;
+                Globals.updateAvailableVersion = e.UpdateVersion;
+                Globals.updateMD5 = e.MD5;
+                if (e.OXClientLimitPassed)
+                    ShowBalloonTip(5000, Configuration.Settings.ProductName, string.Format(Properties.Resources.ClientUpdateAvailable, e.UpdateVersion), ToolTipIcon.Info);
+            }
             if (e.OXClientLimitPassed == false) {
                 if (e.UpdateAvailable == true) {
                     MessageBox.Show(string.Format(Properties.Resources.ServerClientRestrictionFailed, e.ActualSYTEVAN2Version, e.RequiredSYTEVAN2Version) + "\r\n" +
@@ -1038,9 +1046,9 @@ namespace ZenneNor.AddInUI {
         /// </summary>
         public static void ToggleOffline() {
             try {
-                // The SyncOn change is marshalled onto the UI dispatcher at idle priority. Invoke
-                // blocks the calling thread until it has run.
-                ZenreNor.Globals.dispatcherUI.Invoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle,
+                // The SyncOn change is marshalled onto the UI dispatcher at idle priority.
+                // BeginInvoke, not Invoke: Mono's WindowsBase has no cross-thread Invoke.
+                ZenreNor.Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle,
                    new MethodInvoker(
                        delegate {
                            ZenreNor.Globals.OXSync.SyncOn = 3;

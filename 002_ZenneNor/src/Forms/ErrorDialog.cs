@@ -335,6 +335,10 @@ namespace ZenneNor.Forms
       int newHeight = string.IsNullOrEmpty(this.textBoxDetails.Text) ? 0 : Math.Min(200, preferredSize.Height);
       int delta = newHeight - this.textBoxDetails.Height;
       this.Height += delta;
+      // Mono's anchoring does not resize the box with the form, and it draws the scroll bar of an
+      // empty box: set its height too and hide it when empty (no change on .NET).
+      this.textBoxDetails.Height = newHeight;
+      this.textBoxDetails.Visible = newHeight > 0;
       // show scrollbar if we cut away lines
       if (preferredSize.Height > this.textBoxDetails.Height)
       {

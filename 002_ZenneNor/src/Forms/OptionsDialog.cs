@@ -26,10 +26,6 @@ namespace ZenneNor.Forms
     /// </summary>
     public partial class OptionsDialog : OXDialogBase
     {
-        private string availableVersion = "";
-        private string downloadURL = "";
-        private string md5 = "";
-
         /// <summary>
         /// <para>The default constructor.</para>
         /// </summary>
@@ -291,7 +287,7 @@ namespace ZenneNor.Forms
             // on a single command line.
             string parameters = string.Format(
                 "-username \"{0}\" -password \"{1}\" -downloadurl \"{2}\" -availableaddinversion \"{3}\" -profilename \"{4}\" -productname \"{5}\" -md5 \"{6}\"",
-                EscapeArgument(Settings.Username), EscapeArgument(OXCrypt.EncryptString(Settings.Password, "UPDATER_KEY_PLACEHOLDER")), EscapeArgument(downloadURL), EscapeArgument(availableVersion), EscapeArgument(Settings.ProfileName), EscapeArgument(Settings.ProductName), EscapeArgument(md5));
+                EscapeArgument(Settings.Username), EscapeArgument(OXCrypt.EncryptString(Settings.Password, "UPDATER_KEY_PLACEHOLDER")), EscapeArgument(Globals.updateDownloadURL), EscapeArgument(Globals.updateAvailableVersion), EscapeArgument(Settings.ProfileName), EscapeArgument(Settings.ProductName), EscapeArgument(Globals.updateMD5));
 
             Utils.RunUpdater(parameters);
             Close();

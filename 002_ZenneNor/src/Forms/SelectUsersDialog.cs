@@ -60,12 +60,15 @@ namespace ZenneNor.Forms
 
     private void OnSelectUsersDialogLoad(object sender, EventArgs e)
     {
-      this.listViewUsers.Items.Clear();
+      // Mono refuses Items.Clear on a virtual-mode list; a new dialog's list is empty anyway.
+      if (!this.listViewUsers.VirtualMode)
+        this.listViewUsers.Items.Clear();
       // The virtual list size fixes how many rows the list view will ask for; it must equal the
       // address book count or lookups run past the cache.
+      // The cache comes first: Mono's list asks for its items as soon as the size is set.
+      this.itemCache = new ListViewItem[GlobalAddressBook.Instance.Count];
       this.listViewUsers.VirtualListSize = GlobalAddressBook.Instance.Count;
 
-      this.itemCache = new ListViewItem[this.listViewUsers.VirtualListSize];
       this.listViewUsers.Columns[0].Width = this.listViewUsers.Columns[1].Width = this.listViewUsers.Width / 2 - 20;
       // Calls both selection handlers once so the Add and Remove buttons start out disabled to
       // match the empty selections.

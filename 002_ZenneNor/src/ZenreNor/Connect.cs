@@ -315,14 +315,15 @@ namespace ZenreNor
                                                 {
                                                         // SyncOn is set and then read back on the UI thread
                                                         // through the dispatcher captured in OnConnection.
-                                                        // Invoke is synchronous, so this worker waits until
-                                                        // the UI thread is idle. The read-back value is only
-                                                        // logged and does not affect the flow.
-                                                        Globals.dispatcherUI.Invoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        // BeginInvoke, not Invoke: Mono's WindowsBase has no
+                                                        // cross-thread Invoke (it blocks this worker for good).
+                                                        // So the read-back logged below may be the previous
+                                                        // value; it only goes to the log.
+                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
                                                         {
                                                                 Globals.OXSync.SyncOn = 0;
                                                         });
-                                                        Globals.dispatcherUI.Invoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
                                                         {
                                                                 syncOnState = Convert.ToBoolean(Globals.OXSync.SyncOn);
                                                         });
@@ -351,12 +352,12 @@ namespace ZenreNor
 
                                                 if (Globals.dispatcherUI != null)
                                                 {
-                                                        Globals.dispatcherUI.Invoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
                                                         {
                                                                 Globals.OXSync.SyncOn = 1;
                                                         });
 
-                                                        Globals.dispatcherUI.Invoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
                                                         {
                                                                 syncOnState = Convert.ToBoolean(Globals.OXSync.SyncOn);
                                                         });

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Outlook;
+using Microsoft.Win32;
+using OfficeModel;
+using OutlookHost;
+using ProfMan;
+using Xunit;
+using ZenreNor;
+using Application = System.Windows.Forms.Application;
+
+namespace ZenneNor.Tests
+{
+    /// <summary>
+    /// The sync provider's calls into the add-in, as the host stand-in's panel makes them, with the
+    /// stand-in server in-process. Globals is process-wide, so one host serves the whole class.
+    /// </summary>
+    public class ProviderCallTests : IDisposable
+    {
+        const string ProfileName = "ProviderCalls";
+        readonly OXServer.Server server = new OXServer.Server(0);
+        readonly Host host;
+        readonly Connect connect;
+
+        public ProviderCallTests()
+        {
+            Globals.OXSync = null;
+            Globals.IsSYTEVAN2Disabled = false;
+            server.Start();
+            Profiles profiles = ProfManLoader.new_Profiles();
+            if (null != profiles[ProfileName]) profiles.Delete(ProfileName);
+            profiles.Add(ProfileName, false, false, 0).Services.Add("SYTENOR_SVC", "SYTENOR_SVC", false, 0).Configure(ServiceConfigureUIEnum.fNeverShowUI, 0,
+                new PropertyBag { [0x6600001E] = "http://127.0.0.1:" + server.Port + "/usm-json", [0x6601001F] = "anna", [0x67F0001F] = "secret" });
+            host = new Host(ProfileName, "16.0");
+            host.Start();
+            connect = (Connect)host.AddIn;
+        }
+
+        public void Dispose()
+        {
+            Globals.OXSync = null;
+            server.Stop();
+            ProfManLoader.new_Profiles().Delete(ProfileName);
+        }
+
+        string Call(string function, string json, int expected = 0)
+        {
+            Assert.Equal(expected, connect.AddinCall(function, json, out string result));
+            return result;
+        }
+
+        static object Data(string json) => ((Dictionary<string, object>)JsonFx.Json.JsonReader.Deserialize(json))["data"];
+
+        // Runs the call; each modal window that opens is answered by answer (or left open: fails).
+        static T Answering<T>(Func<Form, bool> answer, Func<T> call, List<string> opened)
+        {
+            EventHandler idle = (s, e) => { foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray()) { opened.Add(form.GetType().Name); if (!answer(form)) form.Close(); } };
+            Application.Idle += idle;
+            try { return call(); }
+            finally { Application.Idle -= idle; }
+        }
+
+        static bool Press(Form form, string text)
+        {
+            Button button = form.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<Control>().Append(c)).OfType<Button>().First(b => b.Visible && b.Text == text);
+            button.PerformClick();
+            return true;
+        }
+
+        [Fact]
+        public void AnswersTheSimpleCalls()
+        {
+            Assert.Equal(Public.AssemblyInfo.AssemblyVersion, Data(Call("GetVersion", "{}")));
+            Assert.Equal("Up to date", ((Dictionary<string, object>)Data(Call("GetI18NStrings", "{\"labels\":[\"MSG_SYNC_IDLE\"]}")))["MSG_SYNC_IDLE"]);
+            Assert.Equal(string.Empty, Call("NoSuchFunction", "{}", unchecked((int)0x80004005)));
+
+            MFolder inbox = (MFolder)host.App.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+            MMailItem mail = (MMailItem)inbox.Items.Add(OlItemType.olMailItem);
+            mail.BodyFormat = OlBodyFormat.olFormatPlain;
+            mail.Save();
+            Call("ConvertToHTML", "{\"eid\":\"" + mail.EntryID + "\"}");
+            Assert.Equal(OlBodyFormat.olFormatHTML, mail.BodyFormat);
+
+            MContactItem contact = (MContactItem)host.App.CreateItem(OlItemType.olContactItem);
+            contact.FileAs = "Berg, Anna";
+            mail.Attachments.Add(contact);
+            Assert.Contains("FN:Berg, Anna", (string)((object[])Data(Call("GetVCARD", "{\"eid\":\"" + mail.EntryID + "\"}"))).Single());
+
+            host.App.Explorer.CurrentFolder = inbox;
+            Assert.Equal(true, Data(Call("RefreshCurrentFolder", "{\"eid\":\"" + inbox.EntryID + "\"}")));
+            Assert.Same(inbox, host.App.Explorer.CurrentFolder);
+        }
+
+        [Fact]
+        public void RemoveProfileDeletesItsSettings()
+        {
+            Configuration.Settings.Save();
+            string key = Configuration.Config.GetDefaults().RegistryKey.TrimEnd('\\') + "\\" + ProfileName;
+            Assert.NotNull(Registry.CurrentUser.OpenSubKey(key));
+            string service = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles\" + ProfileName).GetSubKeyNames()[0];
+            Call("RemoveProfile", "{\"service_id\":\"" + service + "\"}");
+            Assert.Null(Registry.CurrentUser.OpenSubKey(key));
+        }
+
+        [Fact]
+        public void MessageBoxAnswersTheButtonPressed()
+        {
+            var opened = new List<string>();
+            string result = Answering(f => { f.DialogResult = DialogResult.Yes; return true; },
+                () => Call("MessageBox", "{\"caption\":\"Sync\",\"message\":\"Continue?\",\"icon\":32,\"buttons\":4,\"modal\":true}"), opened);
+            Assert.Equal(new[] { "OXMessageBox" }, opened);
+            Assert.Equal(6, Convert.ToInt32(Data(result)));
+        }
+
+        [Fact]
+        public void ErrorDialogIsAnsweredByARuleOrByTheDialog()
+        {
+            var opened = new List<string>();
+            // MAPI_E_NETWORK_ERROR: the shipped rule delays, no window opens, and it is listed as handled.
+            string result = Answering(f => false, () => Call("ErrorDialog", "{\"actions\":15,\"error\":{\"code\":2147746069}}"), opened);
+            Assert.Empty(opened);
+            Assert.Equal(2, Convert.ToInt32(Data(result)));
+            Assert.Equal(60000, Convert.ToInt32(((Dictionary<string, object>)JsonFx.Json.JsonReader.Deserialize(result))["delay"]));
+            Assert.NotEqual(0, AddInUI.HandledErrors.Count);
+            // No rule: the dialog asks; its Stop button answers.
+            result = Answering(f => Press(f, Properties.Resources.ButtonTextStop),
+                () => Call("ErrorDialog", "{\"actions\":15,\"error\":{\"code\":2147500037,\"folder\":{\"path\":\"/Inbox\"}}}"), opened);
+            Assert.Equal(new[] { "ErrorDialog" }, opened);
+            Assert.Equal(0, Convert.ToInt32(Data(result)));
+        }
+
+        [Fact]
+        public void StatusMessageSetsTheTrayIcon()
+        {
+            BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+            object ui = typeof(Connect).GetField("addInUI", hidden).GetValue(connect);
+            Assert.Equal(0, connect.StatusMessage("%MSG_SYNC_ERROR%"));
+            object tray = ui.GetType().BaseType.GetField("trayIcon", hidden).GetValue(ui);
+            Func<string, object> field = name => tray.GetType().GetField(name, hidden).GetValue(tray);
+            NotifyIcon icon = (NotifyIcon)field("trayIcon");
+            Assert.Same(field("iconError"), icon.Icon);
+            Assert.EndsWith(Interop.I18nStrings.GetResourceString("MSG_SYNC_ERROR"), icon.Text);
+            connect.StatusMessage("%MSG_SYNC_OFFLINE%");
+            Assert.Same(field("iconOffline"), icon.Icon);
+            connect.StatusMessage("%MSG_SYNC_IDLE%");
+            Assert.Same(field("iconIdle"), icon.Icon);
+            Assert.EndsWith("Up to date", icon.Text);
+        }
+    }
+}
