@@ -69,6 +69,28 @@ namespace ZenneNor
 		}
 
 		/// <summary>
+		/// Runs the call on the UI thread's dispatcher at idle priority and waits for it. Mono's
+		/// Dispatcher.Invoke from another thread never returns, so the call is queued with
+		/// BeginInvoke and waited for; on the UI thread itself it runs at once.
+		/// </summary>
+		public static void InvokeUI(MethodInvoker call)
+		{
+			if (Globals.dispatcherUI.CheckAccess()) {
+				call();
+				return;
+			}
+			Exception error = null;
+			using (System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false)) {
+				Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate {
+					try { call(); } catch (Exception ex) { error = ex; } finally { done.Set(); }
+				});
+				done.WaitOne();
+			}
+			if (error != null)
+				throw error;
+		}
+
+		/// <summary>
 		/// The sync engine reports objects by UUID, Outlook by entry id: a UUID is resolved to the
 		/// entry id first.
 		/// </summary>

@@ -1047,13 +1047,12 @@ namespace ZenneNor.AddInUI {
         public static void ToggleOffline() {
             try {
                 // The SyncOn change is marshalled onto the UI dispatcher at idle priority.
-                // BeginInvoke, not Invoke: Mono's WindowsBase has no cross-thread Invoke.
-                ZenreNor.Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle,
-                   new MethodInvoker(
+                // Utils.InvokeUI blocks the calling thread until it has run.
+                Utils.InvokeUI(
                        delegate {
                            ZenreNor.Globals.OXSync.SyncOn = 3;
                        }
-                   ));
+                   );
             }
             catch (Exception ex) {
                 Tools.LogException(ex ,"error toggling offline state");

@@ -79,19 +79,6 @@ namespace ZenneNor.Outlook
             waitDialog.CloseForm = true;
         }
 
-        // Mono's Dispatcher.Invoke from another thread waits on a frame of its own and never
-        // returns: the worker queues the call with BeginInvoke and waits until it has run.
-        private static void InvokeUI(MethodInvoker call) {
-            Exception error = null;
-            using (var done = new System.Threading.ManualResetEvent(false)) {
-                ZenreNor.Globals.dispatcherUI.BeginInvoke(DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate() {
-                    try { call(); } catch (Exception ex) { error = ex; } finally { done.Set(); }
-                });
-                done.WaitOne();
-            }
-            if (error != null) throw error;
-        }
-
         private static void workerProfileInfo_DoWork(object sender, DoWorkEventArgs e) {
             SysInfo.AppendProfileInfo(stringBuilder);
         }
@@ -365,7 +352,7 @@ namespace ZenneNor.Outlook
                                     // the UI thread through the dispatcher. Invoke blocks this
                                     // worker until the UI thread is idle and has run the delegate,
                                     // so uuid holds its value once Invoke returns.
-                                    InvokeUI(delegate()
+                                    Utils.InvokeUI(delegate()
                                     {
                                         uuid = ZenreNor.Globals.OXSync.GetUUIDFromEID(currentFolder.EntryID);
                                     });
@@ -383,7 +370,7 @@ namespace ZenneNor.Outlook
                             bool ignored = false;
                             try {
                                 if(ZenreNor.Globals.dispatcherUI != null) {
-                                    InvokeUI(delegate() {
+                                    Utils.InvokeUI(delegate() {
                                         ignored = ZenreNor.Globals.OXSync.IsIgnoredFolder(currentFolder.EntryID);
                                     });
                                 } else {

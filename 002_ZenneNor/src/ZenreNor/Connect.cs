@@ -315,15 +315,14 @@ namespace ZenreNor
                                                 {
                                                         // SyncOn is set and then read back on the UI thread
                                                         // through the dispatcher captured in OnConnection.
-                                                        // BeginInvoke, not Invoke: Mono's WindowsBase has no
-                                                        // cross-thread Invoke (it blocks this worker for good).
-                                                        // So the read-back logged below may be the previous
-                                                        // value; it only goes to the log.
-                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        // Utils.InvokeUI waits, so this worker waits until the
+                                                        // UI thread is idle. The read-back value is only
+                                                        // logged and does not affect the flow.
+                                                        Utils.InvokeUI(delegate
                                                         {
                                                                 Globals.OXSync.SyncOn = 0;
                                                         });
-                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Utils.InvokeUI(delegate
                                                         {
                                                                 syncOnState = Convert.ToBoolean(Globals.OXSync.SyncOn);
                                                         });
@@ -352,12 +351,12 @@ namespace ZenreNor
 
                                                 if (Globals.dispatcherUI != null)
                                                 {
-                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Utils.InvokeUI(delegate
                                                         {
                                                                 Globals.OXSync.SyncOn = 1;
                                                         });
 
-                                                        Globals.dispatcherUI.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle, (MethodInvoker)delegate
+                                                        Utils.InvokeUI(delegate
                                                         {
                                                                 syncOnState = Convert.ToBoolean(Globals.OXSync.SyncOn);
                                                         });
