@@ -21,22 +21,14 @@ namespace ZenneNor.Tests
     /// </summary>
     public class PageTests : IDisposable
     {
-        readonly OXServer.Server server = new OXServer.Server(0);
+        readonly OutlookWithAddIn outlook = new OutlookWithAddIn("Pages");
         readonly Host host;
         // Answers the modal windows a step opens (message boxes, SelectUsersDialog).
         Action<Form> modal = f => { if (!(f is OXWaitDialog)) f.Close(); };
 
         public PageTests()
         {
-            Globals.OXSync = null;
-            Globals.IsSYTEVAN2Disabled = false;
-            server.Start();
-            Profiles profiles = ProfManLoader.new_Profiles();
-            if (null != profiles["Pages"]) profiles.Delete("Pages");
-            profiles.Add("Pages", false, false, 0).Services.Add("SYTENOR_SVC", "SYTENOR_SVC", false, 0).Configure(ServiceConfigureUIEnum.fNeverShowUI, 0,
-                new PropertyBag { [0x6600001E] = "http://127.0.0.1:" + server.Port + "/usm-json", [0x6601001F] = "anna", [0x67F0001F] = "secret" });
-            host = new Host("Pages", "16.0");
-            host.Start();
+            host = outlook.Host;
             new OutlookHost.Explorer(host); // its timer runs what the add-in queues on the dispatcher
             Application.Idle += CloseModal;
         }
@@ -44,9 +36,7 @@ namespace ZenneNor.Tests
         public void Dispose()
         {
             Application.Idle -= CloseModal;
-            Globals.OXSync = null;
-            server.Stop();
-            ProfManLoader.new_Profiles().Delete("Pages");
+            outlook.Dispose();
         }
 
         void CloseModal(object sender, EventArgs e)
@@ -97,7 +87,7 @@ namespace ZenneNor.Tests
             System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "UpdateSELRITIX.exe")).WaitForExit();
             FieldInfo path = typeof(Configuration.Settings).GetField("addinPath", BindingFlags.Static | BindingFlags.NonPublic);
             object saved = path.GetValue(null);
-            Globals.updateDownloadURL = "http://127.0.0.1:" + server.Port + "/ajax/updater/installer/AddInSetup.msi";
+            Globals.updateDownloadURL = "http://127.0.0.1:" + outlook.Server.Port + "/ajax/updater/installer/AddInSetup.msi";
             Globals.updateAvailableVersion = "7.2.1";
             Globals.updateMD5 = "021346e8d69b96acef621310b9291233";
             try

@@ -16,34 +16,24 @@ namespace ZenneNor.Tests
 {
     /// <summary>
     /// The sync provider's calls into the add-in, as the host stand-in's panel makes them, with the
-    /// stand-in server in-process. Globals is process-wide, so one host serves the whole class.
+    /// stand-in server in-process. Each test has its own.
     /// </summary>
     public class ProviderCallTests : IDisposable
     {
         const string ProfileName = "ProviderCalls";
-        readonly OXServer.Server server = new OXServer.Server(0);
+        readonly OutlookWithAddIn outlook = new OutlookWithAddIn(ProfileName);
         readonly Host host;
         readonly Connect connect;
 
         public ProviderCallTests()
         {
-            Globals.OXSync = null;
-            Globals.IsSYTEVAN2Disabled = false;
-            server.Start();
-            Profiles profiles = ProfManLoader.new_Profiles();
-            if (null != profiles[ProfileName]) profiles.Delete(ProfileName);
-            profiles.Add(ProfileName, false, false, 0).Services.Add("SYTENOR_SVC", "SYTENOR_SVC", false, 0).Configure(ServiceConfigureUIEnum.fNeverShowUI, 0,
-                new PropertyBag { [0x6600001E] = "http://127.0.0.1:" + server.Port + "/usm-json", [0x6601001F] = "anna", [0x67F0001F] = "secret" });
-            host = new Host(ProfileName, "16.0");
-            host.Start();
-            connect = (Connect)host.AddIn;
+            host = outlook.Host;
+            connect = outlook.Connect;
         }
 
         public void Dispose()
         {
-            Globals.OXSync = null;
-            server.Stop();
-            ProfManLoader.new_Profiles().Delete(ProfileName);
+            outlook.Dispose();
         }
 
         string Call(string function, string json, int expected = 0)
