@@ -1,7 +1,8 @@
 // Stand-in for Outlook's windows: the explorer with the folder tree, what the add-in adds (ribbon
 // buttons from GetCustomUI for version 14 and later, else its command bars as menu and toolbar),
-// folder Properties with the pages the add-in adds, Work offline, and a panel that makes the sync
-// provider's calls into the add-in; items open in a simple inspector.
+// folder Properties with the pages the add-in adds, Work offline, Cut/Paste to move folders and
+// items, Delete, the Private toggle, and a panel that makes the sync provider's calls into the
+// add-in; items open in a simple inspector.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -27,10 +28,13 @@ namespace OutlookHost
         readonly TextBox output = new TextBox { Dock = DockStyle.Bottom, Height = 110, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
         // The command bar controls shown and the items that show them.
         readonly List<Tuple<ToolStripItem, MCommandBarControl>> shown = new List<Tuple<ToolStripItem, MCommandBarControl>>();
+        // The folder or item Cut marked; Paste moves it into the selected folder.
+        object cut;
 
         public Explorer(Host host)
         {
             this.host = host;
+            host.Window = this;
             Text = host.App.Explorer.Caption;
             Size = new Size(950, 600);
             var offline = new ToolStripMenuItem("Work offline") { CheckOnClick = true };
@@ -38,6 +42,22 @@ namespace OutlookHost
             menu.Items.Add(new ToolStripMenuItem("File", null, offline, new ToolStripMenuItem("Exit", null, (s, e) => Close())));
             tree.ContextMenuStrip = new ContextMenuStrip();
             tree.ContextMenuStrip.Items.Add("Properties", null, (s, e) => ShowProperties((MFolder)tree.SelectedNode.Tag));
+            tree.ContextMenuStrip.Items.Add("Cut", null, (s, e) => cut = tree.SelectedNode.Tag);
+            tree.ContextMenuStrip.Items.Add("Paste", null, (s, e) =>
+            {
+                if (cut is MFolder folder) folder.MoveTo((MFolder)tree.SelectedNode.Tag);
+                else (cut as MItem)?.Move((MFolder)tree.SelectedNode.Tag);
+                cut = null;
+                FillTree();
+            });
+            items.ContextMenuStrip = new ContextMenuStrip();
+            items.ContextMenuStrip.Items.Add("Cut", null, (s, e) => cut = items.SelectedItem);
+            items.ContextMenuStrip.Items.Add("Delete", null, (s, e) => { (items.SelectedItem as MItem)?.Delete(); ShowFolder((MFolder)host.App.Explorer.CurrentFolder); });
+            items.SelectedIndexChanged += (s, e) =>
+            {
+                host.App.Explorer.Selection.List.Clear();
+                if (items.SelectedItem != null) host.App.Explorer.Selection.List.Add(items.SelectedItem);
+            };
             tree.NodeMouseClick += (s, e) => tree.SelectedNode = e.Node;
             tree.AfterSelect += (s, e) => ShowFolder((MFolder)e.Node.Tag);
             items.Format += (s, e) => e.Value = ((MItem)e.ListItem).Subject;
@@ -57,12 +77,13 @@ namespace OutlookHost
             Controls.Add(tree);
             Controls.Add(panel);
             Controls.Add(output);
-            if (new Version(host.App.Version).Major >= 14) AddRibbon();
-            else AddCommandBars();
+            // What the add-in adds, once it has loaded.
+            bool hasRibbon = new Version(host.App.Version).Major >= 14;
+            if (hasRibbon) Controls.Add(ribbon);
+            Load += (s, e) => { if (hasRibbon) AddRibbon(); else AddCommandBars(); };
             Controls.Add(menu);
             MainMenuStrip = menu;
-            foreach (MFolder folder in host.App.Session.Folders) tree.Nodes.Add(Node(folder));
-            tree.ExpandAll();
+            FillTree();
             FormClosed += (s, e) => host.Close();
             // Outlook's message loop also runs what the add-in queues on the UI thread's dispatcher.
             var pump = new Timer { Interval = 200, Enabled = true };
@@ -81,6 +102,13 @@ namespace OutlookHost
             var button = new Button { Text = name, AutoSize = true };
             button.Click += (s, e) => output.AppendText(name + ": " + call() + "\r\n");
             return button;
+        }
+
+        void FillTree()
+        {
+            tree.Nodes.Clear();
+            foreach (MFolder folder in host.App.Session.Folders) tree.Nodes.Add(Node(folder));
+            tree.ExpandAll();
         }
 
         static TreeNode Node(MFolder folder) => new TreeNode(folder.Name, folder.Folders.List.Select(Node).ToArray()) { Tag = folder };
@@ -107,7 +135,20 @@ namespace OutlookHost
                 c.Click += (s, a) => { if (c is ButtonBase && (string)e.Attribute("onAction") is string action) host.Call(action, Ctl(e), (c as CheckBox)?.Checked ?? false, false); };
                 ribbon.Controls.Add(c);
             }
-            Controls.Add(ribbon);
+            // Outlook's own Private toggle, which the add-in's <command> may take over: its onAction
+            // runs first and may cancel; else the selected item's sensitivity follows the toggle.
+            foreach (XElement e in root.Descendants().Where(x => x.Name.LocalName == "command" && (string)x.Attribute("idMso") == "Private"))
+            {
+                var toggle = new CheckBox { Appearance = Appearance.Button, AutoSize = true, Text = "Private" };
+                toggle.Click += (s, a) =>
+                {
+                    object[] args = { new MRibbonControl("Private"), toggle.Checked, false };
+                    host.AddIn.GetType().GetMethod((string)e.Attribute("onAction")).Invoke(host.AddIn, args);
+                    if ((bool)args[2]) toggle.Checked = !toggle.Checked;
+                    else if (items.SelectedItem is MItem item) item.Sensitivity = toggle.Checked ? OlSensitivity.olPrivate : OlSensitivity.olNormal;
+                };
+                ribbon.Controls.Add(toggle);
+            }
             if ((string)root.Attribute("onLoad") is string onLoad)
             {
                 var ui = new MRibbonUI();
@@ -125,7 +166,7 @@ namespace OutlookHost
         {
             foreach (Control c in ribbon.Controls)
             {
-                var e = (XElement)c.Tag;
+                if (!(c.Tag is XElement e)) continue;
                 c.Text = (Callback(e, "getLabel") as string ?? (string)e.Attribute("label") ?? (string)e.Attribute("id")).Replace("&", "&&");
                 c.Enabled = Callback(e, "getEnabled") as bool? ?? true;
                 c.Visible = e.AncestorsAndSelf().All(x => Callback(x, "getVisible") as bool? ?? (string)x.Attribute("visible") != "false");
@@ -143,6 +184,7 @@ namespace OutlookHost
                 foreach (MCommandBarControl c in bar.Controls) strip.Items.Add(Item(c, false));
                 Controls.Add(strip);
             }
+            menu.SendToBack(); // the menu stays above the toolbars
             var timer = new Timer { Interval = 500, Enabled = true };
             timer.Tick += (s, e) =>
             {

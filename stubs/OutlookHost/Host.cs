@@ -27,10 +27,15 @@ namespace OutlookHost
         // Null when the profile has no sync service.
         public readonly Provider Provider;
         public object AddIn;
+        // The explorer's window, which FindWindow finds by Outlook's window class and its caption.
+        public System.Windows.Forms.Form Window;
 
         delegate int PropHandler(IntPtr unknown, uint tag, ref long value, int set);
         [DllImport("MAPI32.DLL")] static extern void SetPropHandler(PropHandler handler);
         static PropHandler handler;
+        delegate IntPtr WindowHandler(string className, string windowName);
+        [DllImport("user32")] static extern void SetWindowHandler(WindowHandler handler);
+        static WindowHandler windowHandler;
 
         public Host(string profileName, string version)
         {
@@ -46,6 +51,7 @@ namespace OutlookHost
             }
             AddFolders();
             SetPropHandler(handler = OnProperty);
+            SetWindowHandler(windowHandler = (className, windowName) => Window != null && className == "rctrl_renwnd32" && (windowName == null || windowName == App.Explorer.Caption) ? Window.Handle : IntPtr.Zero);
             using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Outlook.Application\CurVer"))
                 key.SetValue("", "Outlook.Application." + new Version(version).Major);
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\OUTLOOK.EXE"))
@@ -172,8 +178,9 @@ namespace OutlookHost
         {
             string Arg(string name) { int i = Array.FindIndex(args, a => a.Equals(name, StringComparison.OrdinalIgnoreCase)); return i >= 0 && i + 1 < args.Length ? args[i + 1] : null; }
             Host host = new Host(Arg("/profile"), Arg("/version") ?? "15.0");
+            Explorer explorer = new Explorer(host); // as in Outlook, the window is there when the add-in loads
             host.Start();
-            System.Windows.Forms.Application.Run(new Explorer(host));
+            System.Windows.Forms.Application.Run(explorer);
         }
     }
 }

@@ -22,8 +22,12 @@ void *GetForegroundWindow(void)
     return window > 1 ? (void *)window : NULL; /* 0 is None, 1 is PointerRoot */
 }
 
-/* user32: there is no Outlook main window, status bar or other program's window here. */
-void *FindWindow(const void *className, const void *windowName) { return NULL; }
+/* user32: the host names its main window when it has registered a handler; there is no status
+   bar or other program's window here. */
+typedef void *(*WindowHandler)(const char *className, const char *windowName);
+static WindowHandler windowHandler;
+void SetWindowHandler(WindowHandler h) { windowHandler = h; }
+void *FindWindow(const char *className, const char *windowName) { return windowHandler ? windowHandler(className, windowName) : NULL; }
 void *FindWindowW(const void *className, const void *windowName) { return NULL; }
 void *FindWindowExW(void *parent, void *after, const void *className, const void *windowName) { return NULL; }
 long SendMessageW(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }

@@ -152,6 +152,9 @@ namespace ZenneNor.Tests
             Assert.Equal(new[] { "The current password is wrong." }, messages);
             Assert.Equal("N3w-Secret!9", Configuration.Settings.Password);
             Assert.Equal("N3w-Secret!9", host.Provider.Password);
+            // OXSafe closes its registry key in a finalizer; under Mono a late one closes the key the next OXSafe opens.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             Assert.Equal("N3w-Secret!9", new OXSafe("anna").Password);
             new OXSafe("anna").Password = "secret";
             ZenneNor.Public.Ajax.Settings.SessionId = null;

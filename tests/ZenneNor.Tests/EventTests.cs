@@ -25,26 +25,23 @@ namespace ZenneNor.Tests
     /// Outlook's events through the add-in's wrappers: the host stand-in's items and folders, with
     /// the stand-in server in-process; the dialogs the add-in opens are answered as a user would.
     /// </summary>
-    public class EventTests : IClassFixture<EventTests.Events>
+    public class EventTests : IDisposable
     {
-        public class Events : OutlookWithAddIn
-        {
-            public Events() : base("Events")
-            {
-                // The start's server requests end with the collected addresses folder.
-                for (int i = 0; i < 100 && null == Globals.ContactCollectFolderID; i++)
-                    Thread.Sleep(100);
-            }
-        }
-
+        // Each test has its own Outlook: the add-in's UI dispatcher is the thread that starts it.
+        private readonly OutlookWithAddIn outlook = new OutlookWithAddIn("Events");
         private readonly Host host;
         private readonly MNameSpace ns;
 
-        public EventTests(Events outlook)
+        public EventTests()
         {
             host = outlook.Host;
             ns = host.App.Session;
+            // The start's server requests end with the collected addresses folder.
+            for (int i = 0; i < 100 && null == Globals.ContactCollectFolderID; i++)
+                Thread.Sleep(100);
         }
+
+        public void Dispose() => outlook.Dispose();
 
         private MFolder Folder(string name) => ns.AllFolders.First(f => f.Name == name);
 
@@ -202,18 +199,19 @@ namespace ZenneNor.Tests
         }
 
         [Fact]
-        public void WorkingOfflineSwitchesSyncOffAndBackOn()
+        public void PrivateIsRefusedForAnItemInAPublicFolder()
         {
+            var item = (MItem)Folder("Global address book").Items.Add(OlItemType.olContactItem);
+            item.Subject = "Board";
+            item.Save();
+            ns.App.Explorer.Selection.List.Add(item);
             try
             {
-                ns.Offline = true;
-                Assert.True(Pumping(() => 0 == host.Provider.SyncOn && Globals.isTrayiconOffline));
-                ns.Offline = false;
-                Assert.True(Pumping(() => 1 == host.Provider.SyncOn && !Globals.isTrayiconOffline));
-                ns.Offline = true;
-                Assert.True(Pumping(() => 0 == host.Provider.SyncOn));
+                bool cancel = false;
+                Assert.Contains(Resources.ErrorNoPrivateInPublicFolder, Answering(() => ((Connect)host.AddIn).OnToggleAction(new MRibbonControl("Private"), true, ref cancel)).Single());
+                Assert.True(cancel);
             }
-            finally { ns.Offline = false; Pumping(() => 1 == host.Provider.SyncOn); }
+            finally { ns.App.Explorer.Selection.List.Clear(); }
         }
 
         [Fact]

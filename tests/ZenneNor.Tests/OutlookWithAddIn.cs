@@ -33,6 +33,7 @@ namespace ZenneNor.Tests
                 profile.Services.Add("SYTENOR_SVC", "SYTENOR_SVC", false, 0).Configure(ServiceConfigureUIEnum.fNeverShowUI, 0,
                     new PropertyBag { [0x6600001E] = "http://127.0.0.1:" + Server.Port + "/usm-json", [0x6601001F] = "anna", [0x67F0001F] = "secret" });
             Host = new Host(profileName, "16.0");
+            new Explorer(Host); // the add-in finds Outlook's window; its timer runs what the add-in queues on the dispatcher
             Host.Start();
         }
 
@@ -40,7 +41,13 @@ namespace ZenneNor.Tests
 
         public void Dispose()
         {
-            try { Host.Close(); }
+            try
+            {
+                Host.Close();
+                Host.Window.Dispose();
+                // The offline watcher polls once a second; it ends before the next start replaces it.
+                System.Threading.Thread.Sleep(1100);
+            }
             finally
             {
                 Server.Stop();

@@ -29,7 +29,6 @@ namespace ZenneNor.Tests
         public PageTests()
         {
             host = outlook.Host;
-            new OutlookHost.Explorer(host); // its timer runs what the add-in queues on the dispatcher
             Application.Idle += CloseModal;
         }
 

@@ -9,6 +9,7 @@ using OfficeModel;
 using OutlookHost;
 using ProfMan;
 using Xunit;
+using ZenneNor.Forms;
 using ZenreNor;
 using Application = System.Windows.Forms.Application;
 
@@ -120,6 +121,54 @@ namespace ZenneNor.Tests
                 () => Call("ErrorDialog", "{\"actions\":15,\"error\":{\"code\":2147500037,\"folder\":{\"path\":\"/Inbox\"}}}"), opened);
             Assert.Equal(new[] { "ErrorDialog" }, opened);
             Assert.Equal(0, Convert.ToInt32(Data(result)));
+            // The server refused the login (LGI-0006): the dialog asks for the password; OK hands it on and retries at once.
+            opened.Clear();
+            result = Answering(f => { ((TextBox)f.GetType().GetField("textBoxPassword", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).Text = "n3w"; return Press(f, Properties.Resources.ButtonTextOK); },
+                () => Call("ErrorDialog", "{\"actions\":15,\"error\":{\"code\":2147500037,\"last_usm_call\":{\"reply\":{\"status\":2,\"oxError\":{\"error\":\"Invalid credentials\",\"code\":\"LGI-0006\",\"error_id\":\"7\"}}}}}"), opened);
+            Assert.Equal(new[] { "ErrorDialog" }, opened);
+            Assert.Equal("n3w", host.Provider.Password);
+            Assert.Equal("n3w", Configuration.Settings.Password);
+            Assert.Equal(new object[] { 2, 0 }, new[] { Data(result), ((Dictionary<string, object>)JsonFx.Json.JsonReader.Deserialize(result))["delay"] }.Select(Convert.ToInt32).Cast<object>());
+
+            // The Options dialog lists the handled error on its sync issues tab.
+            var options = new OptionsDialog();
+            options.Show();
+            var tabs = (TabControl)typeof(OptionsDialog).GetField("tabControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Name == "tabPageSyncIssues");
+            Assert.NotEmpty(tabs.SelectedTab.Controls.OfType<HandledErrorControl>());
+            options.Close();
+        }
+
+        [Fact]
+        public void AnExportErrorIsAnsweredByTheUpsyncHandler()
+        {
+            // A task moved out of a shared folder, which the server refused (TSK-0034): Yes moves it back.
+            MFolder shared = host.App.Session.AllFolders.First(f => f.Name == "Calendar (ben)"), tasks = host.App.Session.AllFolders.First(f => f.Name == "Tasks");
+            MItem task = tasks.Items.List.First();
+            host.Provider.GetUUIDFromEID(task.EntryID, out string uuid);
+            string json = "{\"actions\":15,\"error\":{\"code\":2147500037,\"state\":10,\"folder\":{\"entryid\":\"" + shared.EntryID + "\"},\"folder_destination\":{\"entryid\":\"" + tasks.EntryID
+                + "\"},\"errors\":{\"" + uuid + "\":{\"oxError\":{\"error\":\"Not allowed\",\"code\":\"TSK-0034\",\"error_id\":\"8\"}}}}}";
+            var opened = new List<string>();
+            string result = Answering(f => { if (f is ErrorDialog) return false; f.DialogResult = DialogResult.Yes; return true; }, () => Call("ErrorDialog", json), opened);
+            Assert.Single(opened);
+            Assert.Same(shared, task.Folder);
+            Assert.Equal(2, Convert.ToInt32(Data(result)));
+        }
+
+        [Fact]
+        public void AdjustFolderRightsGivesAFolderItsParentsRights()
+        {
+            MFolder publicFolders = host.App.Session.AllFolders.First(f => f.Name == "Public folders");
+            MFolder projects = publicFolders.Folders.List.First(f => f.Name == "Global address book").Folders.Add("Projects", OlDefaultFolders.olFolderContacts);
+            Dictionary<uint, object> props = host.Provider.Props(projects.EntryID);
+            props[OutlookHost.Provider.PR_OXFOLDER_TYPE] = 1;
+            Assert.Equal(0, connect.AdjustFolderRights(new SimpleObject(host.Provider, projects.EntryID)));
+            Assert.Equal(2, props[OutlookHost.Provider.PR_OXFOLDER_TYPE]);
+            // The user as admin, and the parent's read right for all users.
+            Assert.Contains("\"entity\":\"3\"", (string)props[OutlookHost.Provider.PR_OXFOLDER_PERMISSIONS]);
+            Assert.Contains("\"bits\":257", (string)props[OutlookHost.Provider.PR_OXFOLDER_PERMISSIONS]);
+            // A system folder is refused.
+            Assert.Equal(unchecked((int)0x80004005), connect.AdjustFolderRights(new SimpleObject(host.Provider, publicFolders.EntryID)));
         }
 
         [Fact]
@@ -138,6 +187,17 @@ namespace ZenneNor.Tests
             connect.StatusMessage("%MSG_SYNC_IDLE%");
             Assert.Same(field("iconIdle"), icon.Icon);
             Assert.EndsWith("Up to date", icon.Text);
+            // The tray menu's Continue (sync delayed) and Start (sync stopped) switch sync off and on.
+            connect.StatusMessage("%MSG_SYNC_DELAYED%");
+            connect.StatusMessage("%MSG_SYNC_STOPPED%");
+            foreach (MenuItem item in icon.ContextMenu.MenuItems.Cast<MenuItem>().Take(2))
+            {
+                Assert.True(item.Visible);
+                host.Provider.Log.Clear();
+                item.PerformClick();
+                Assert.False(item.Visible);
+                Assert.Equal(new[] { "SetSyncOn(0)", "SetSyncOn(1)" }, host.Provider.Log.Where(l => l.StartsWith("SetSyncOn")));
+            }
         }
     }
 }
