@@ -77,6 +77,7 @@ namespace OutlookHost
             Controls.Add(tree);
             Controls.Add(panel);
             Controls.Add(output);
+            if (new Version(host.App.Version).Major <= 14) Controls.Add(host.StatusBar = new StatusBar());
             // What the add-in adds, once it has loaded.
             bool hasRibbon = new Version(host.App.Version).Major >= 14;
             if (hasRibbon) Controls.Add(ribbon);

@@ -36,6 +36,13 @@ namespace OutlookHost
         delegate IntPtr WindowHandler(string className, string windowName);
         [DllImport("user32")] static extern void SetWindowHandler(WindowHandler handler);
         static WindowHandler windowHandler;
+        // Outlook's status bar (versions up to 14): found below the window, its text set by message.
+        public System.Windows.Forms.Control StatusBar;
+        delegate IntPtr ChildHandler(IntPtr parent, IntPtr className);
+        delegate IntPtr MessageHandler(IntPtr window, uint msg, IntPtr text);
+        [DllImport("user32.dll")] static extern void SetStatusBarHandlers(ChildHandler child, MessageHandler message);
+        static ChildHandler childHandler;
+        static MessageHandler messageHandler;
 
         public Host(string profileName, string version)
         {
@@ -51,6 +58,13 @@ namespace OutlookHost
             }
             AddFolders();
             SetPropHandler(handler = OnProperty);
+            SetStatusBarHandlers(childHandler = (parent, className) => StatusBar != null && parent == Window.Handle && Marshal.PtrToStringUni(className) == "msctls_statusbar32" ? StatusBar.Handle : IntPtr.Zero,
+                messageHandler = (window, msg, text) =>
+                {
+                    if (StatusBar == null || window != StatusBar.Handle || msg != 0x40B) return IntPtr.Zero; // SB_SETTEXTW
+                    StatusBar.Text = Marshal.PtrToStringUni(text);
+                    return (IntPtr)1;
+                });
             SetWindowHandler(windowHandler = (className, windowName) => Window != null && className == "rctrl_renwnd32" && (windowName == null || windowName == App.Explorer.Caption) ? Window.Handle : IntPtr.Zero);
             using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Outlook.Application\CurVer"))
                 key.SetValue("", "Outlook.Application." + new Version(version).Major);

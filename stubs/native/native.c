@@ -29,9 +29,16 @@ static WindowHandler windowHandler;
 void SetWindowHandler(WindowHandler h) { windowHandler = h; }
 void *FindWindow(const char *className, const char *windowName) { return windowHandler ? windowHandler(className, windowName) : NULL; }
 void *FindWindowW(const void *className, const void *windowName) { return NULL; }
-void *FindWindowExW(void *parent, void *after, const void *className, const void *windowName) { return NULL; }
-long SendMessageW(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
-long SendMessage(void *window, unsigned msg, unsigned long wParam, long lParam) { return 0; }
+/* The host's status bar: FindWindowEx finds it below the host's window by its class, and a message
+   to it (SB_SETTEXTW) hands the host the text; strings are UTF-16, as the callers pass them. */
+typedef void *(*ChildHandler)(void *parent, const void *className);
+typedef long (*MessageHandler)(void *window, unsigned msg, long lParam);
+static ChildHandler childHandler;
+static MessageHandler messageHandler;
+void SetStatusBarHandlers(ChildHandler c, MessageHandler m) { childHandler = c; messageHandler = m; }
+void *FindWindowExW(void *parent, void *after, const void *className, const void *windowName) { return childHandler ? childHandler(parent, className) : NULL; }
+long SendMessageW(void *window, unsigned msg, unsigned long wParam, long lParam) { return messageHandler ? messageHandler(window, msg, lParam) : 0; }
+long SendMessage(void *window, unsigned msg, unsigned long wParam, long lParam) { return SendMessageW(window, msg, wParam, lParam); }
 int SetForegroundWindow(void *window) { return 0; }
 
 /* --- kernel32 --- */
