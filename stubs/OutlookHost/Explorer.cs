@@ -77,11 +77,11 @@ namespace OutlookHost
             Controls.Add(tree);
             Controls.Add(panel);
             Controls.Add(output);
-            if (new Version(host.App.Version).Major <= 14) Controls.Add(host.StatusBar = new StatusBar());
+            int major = new Version(host.App.Version).Major;
+            if (major <= 14) Controls.Add(host.StatusBar = new StatusBar());
             // What the add-in adds, once it has loaded.
-            bool hasRibbon = new Version(host.App.Version).Major >= 14;
-            if (hasRibbon) Controls.Add(ribbon);
-            Load += (s, e) => { if (hasRibbon) AddRibbon(); else AddCommandBars(); };
+            if (major >= 14) Controls.Add(ribbon);
+            Load += (s, e) => { if (major >= 14) AddRibbon(); else AddCommandBars(); };
             Controls.Add(menu);
             MainMenuStrip = menu;
             FillTree();
