@@ -87,11 +87,13 @@ namespace OutlookHost
             FillTree();
             FormClosed += (s, e) => host.Close();
             // Outlook's message loop also runs what the add-in queues on the UI thread's dispatcher.
+            // Queued at the add-in's priority (Utils.InvokeUI): Mono's dispatcher can lose one of two
+            // priorities queued at once from two threads, and the add-in's call would never run.
             var pump = new Timer { Interval = 200, Enabled = true };
             pump.Tick += (s, e) =>
             {
                 var frame = new DispatcherFrame();
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, (Action)(() => frame.Continue = false));
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (Action)(() => frame.Continue = false));
                 Dispatcher.PushFrame(frame);
             };
         }

@@ -78,7 +78,9 @@ namespace ZenneNor.Tests
             for (int i = 0; i < 100 && !condition(); i++)
             {
                 var frame = new DispatcherFrame();
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.SystemIdle, (System.Action)(() => frame.Continue = false));
+                // The add-in's own priority: Mono's dispatcher keeps a bit per priority that two
+                // threads queuing at different priorities can lose, and the watcher would wait forever.
+                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (System.Action)(() => frame.Continue = false));
                 Dispatcher.PushFrame(frame);
                 Thread.Sleep(100);
             }
@@ -212,6 +214,20 @@ namespace ZenneNor.Tests
                 Assert.True(cancel);
             }
             finally { ns.App.Explorer.Selection.List.Clear(); }
+        }
+
+        [Fact]
+        public void WorkingOfflineSwitchesSyncOffAndBackOn()
+        {
+            try
+            {
+                ns.Offline = true;
+                Assert.True(Pumping(() => 0 == host.Provider.SyncOn && Globals.isTrayiconOffline));
+                // At once: the watcher acts on the change against the state it handled.
+                ns.Offline = false;
+                Assert.True(Pumping(() => 1 == host.Provider.SyncOn && !Globals.isTrayiconOffline));
+            }
+            finally { ns.Offline = false; }
         }
 
         [Fact]

@@ -337,11 +337,9 @@ namespace ZenreNor
                                                 Logger.Info("Entering 'Offline' state completed, sync engine reports: SyncOn = {0}.", syncOnState);
                                                 StatusMessage("%MSG_SYNC_OFFLINE%");
 
-                                                // Taken from a fresh read rather than set to a
-                                                // constant. A state that changed again since the
-                                                // test above becomes the new baseline without being
-                                                // handled as a transition.
-                                                currentState = Globals.NameSpaceMAPI.Offline;
+                                                // The state handled here, so a switch back since
+                                                // the test above is handled on the next pass.
+                                                currentState = true;
                                         }
                                         else if (!Globals.NameSpaceMAPI.Offline && Globals.NameSpaceMAPI.Offline != currentState)
                                         {
@@ -368,7 +366,7 @@ namespace ZenreNor
                                                 Logger.Info("Leaving 'Offline' state completed, sync engine reports: SyncOn = {0}.", syncOnState);
                                                 StatusMessage("%MSG_SYNC_IDLE%");
 
-                                                currentState = Globals.NameSpaceMAPI.Offline;
+                                                currentState = false;
                                         }
                                 }
                                 catch (Exception ex)
