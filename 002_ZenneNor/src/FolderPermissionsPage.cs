@@ -288,8 +288,8 @@ namespace ZenneNor
 		// The site pointer must be retrieved through reflection as it is otherwise unavailable.
 		private MSOutlook.PropertyPageSite GetPropertyPageSite()
 		{
-			// Mono's Windows Forms has no UnsafeNativeMethods.IOleObject; there the hosting property sheet is the parent.
-			if (null == typeof(Control).Assembly.GetType("System.Windows.Forms.UnsafeNativeMethods+IOleObject"))
+			// Under Mono the hosting property sheet is the parent (Utils.FormsWithoutOleObject).
+			if (Utils.FormsWithoutOleObject)
 				return Parent as MSOutlook.PropertyPageSite;
 			// Get assembly Qualified name for System.Windows.Forms,
 			// building with the fully Qualified name for mscorlib,

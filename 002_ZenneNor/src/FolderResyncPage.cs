@@ -114,8 +114,8 @@ namespace ZenneNor
         /// </summary>
         private PropertyPageSite GetPropertyPageSite()
         {
-            // Mono's Windows Forms has no UnsafeNativeMethods.IOleObject; there the hosting property sheet is the parent.
-            if (null == typeof(Control).Assembly.GetType("System.Windows.Forms.UnsafeNativeMethods+IOleObject"))
+            // Under Mono the hosting property sheet is the parent (Utils.FormsWithoutOleObject).
+            if (Utils.FormsWithoutOleObject)
                 return Parent as PropertyPageSite;
             Type uType = typeof(object);
             // Get assembly of System.Object.

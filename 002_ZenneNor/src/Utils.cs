@@ -69,6 +69,12 @@ namespace ZenneNor
 		}
 
 		/// <summary>
+		/// Mono's Windows Forms has no UnsafeNativeMethods.IOleObject, through which a property page
+		/// finds its site.
+		/// </summary>
+		public static readonly bool FormsWithoutOleObject = null == typeof(Control).Assembly.GetType("System.Windows.Forms.UnsafeNativeMethods+IOleObject");
+
+		/// <summary>
 		/// Runs the call on the UI thread's dispatcher at idle priority and waits for it. Mono's
 		/// Dispatcher.Invoke from another thread never returns, so the call is queued with
 		/// BeginInvoke and waited for; on the UI thread itself it runs at once.

@@ -87,15 +87,20 @@ namespace OutlookHost
             FillTree();
             FormClosed += (s, e) => host.Close();
             // Outlook's message loop also runs what the add-in queues on the UI thread's dispatcher.
-            // Queued at the add-in's priority (Utils.InvokeUI): Mono's dispatcher can lose one of two
-            // priorities queued at once from two threads, and the add-in's call would never run.
             var pump = new Timer { Interval = 200, Enabled = true };
-            pump.Tick += (s, e) =>
-            {
-                var frame = new DispatcherFrame();
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (Action)(() => frame.Continue = false));
-                Dispatcher.PushFrame(frame);
-            };
+            pump.Tick += (s, e) => RunDispatcher();
+        }
+
+        /// <summary>
+        /// Runs what is queued on this thread's dispatcher. The frame's end is queued at the add-in's
+        /// priority (Utils.InvokeUI): Mono's dispatcher can lose one of two priorities queued at once
+        /// from two threads, and the add-in's call would never run.
+        /// </summary>
+        public static void RunDispatcher()
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (Action)(() => frame.Continue = false));
+            Dispatcher.PushFrame(frame);
         }
 
         static string Hex(int rc) => "0x" + rc.ToString("X8");

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using Microsoft.Office.Interop.Outlook;
 using Microsoft.Win32;
 using OfficeModel;
@@ -77,11 +76,7 @@ namespace ZenneNor.Tests
         {
             for (int i = 0; i < 100 && !condition(); i++)
             {
-                var frame = new DispatcherFrame();
-                // The add-in's own priority: Mono's dispatcher keeps a bit per priority that two
-                // threads queuing at different priorities can lose, and the watcher would wait forever.
-                Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (System.Action)(() => frame.Continue = false));
-                Dispatcher.PushFrame(frame);
+                OutlookHost.Explorer.RunDispatcher();
                 Thread.Sleep(100);
             }
             return condition();

@@ -275,8 +275,8 @@ namespace ZenneNor.Forms
         /// </summary>
         private PropertyPageSite GetPropertyPageSite()
         {
-            // Mono's Windows Forms has no UnsafeNativeMethods.IOleObject; there the hosting property sheet is the parent.
-            if (null == typeof(Control).Assembly.GetType("System.Windows.Forms.UnsafeNativeMethods+IOleObject"))
+            // Under Mono the hosting property sheet is the parent (Utils.FormsWithoutOleObject).
+            if (Utils.FormsWithoutOleObject)
                 return Parent as PropertyPageSite;
             // We can't get the site through the normal ActiveX channels, as it wasn't created
             // through CreateControl in an assembly referenced by Outlook. Luckily, we can fall
