@@ -28,8 +28,11 @@ namespace OutlookHost
         readonly TextBox output = new TextBox { Dock = DockStyle.Bottom, Height = 110, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical };
         // The command bar controls shown and the items that show them.
         readonly List<Tuple<ToolStripItem, MCommandBarControl>> shown = new List<Tuple<ToolStripItem, MCommandBarControl>>();
-        // The folder or item Cut marked; Paste moves it into the selected folder.
+        // The folder or item Cut marked; Paste moves it into the folder right-clicked.
         object cut;
+        // The node last clicked: a left click switches to its folder, a right click only opens
+        // its menu, as in Outlook.
+        TreeNode clicked;
 
         public Explorer(Host host)
         {
@@ -41,12 +44,12 @@ namespace OutlookHost
             offline.CheckedChanged += (s, e) => host.App.Session.Offline = offline.Checked;
             menu.Items.Add(new ToolStripMenuItem("File", null, offline, new ToolStripMenuItem("Exit", null, (s, e) => Close())));
             tree.ContextMenuStrip = new ContextMenuStrip();
-            tree.ContextMenuStrip.Items.Add("Properties", null, (s, e) => ShowProperties((MFolder)tree.SelectedNode.Tag));
-            tree.ContextMenuStrip.Items.Add("Cut", null, (s, e) => cut = tree.SelectedNode.Tag);
+            tree.ContextMenuStrip.Items.Add("Properties", null, (s, e) => ShowProperties((MFolder)clicked.Tag));
+            tree.ContextMenuStrip.Items.Add("Cut", null, (s, e) => cut = clicked.Tag);
             tree.ContextMenuStrip.Items.Add("Paste", null, (s, e) =>
             {
-                if (cut is MFolder folder) folder.MoveTo((MFolder)tree.SelectedNode.Tag);
-                else (cut as MItem)?.Move((MFolder)tree.SelectedNode.Tag);
+                if (cut is MFolder folder) folder.MoveTo((MFolder)clicked.Tag);
+                else (cut as MItem)?.Move((MFolder)clicked.Tag);
                 cut = null;
                 FillTree();
             });
@@ -58,7 +61,7 @@ namespace OutlookHost
                 host.App.Explorer.Selection.List.Clear();
                 if (items.SelectedItem != null) host.App.Explorer.Selection.List.Add(items.SelectedItem);
             };
-            tree.NodeMouseClick += (s, e) => tree.SelectedNode = e.Node;
+            tree.NodeMouseClick += (s, e) => { clicked = e.Node; if (e.Button == MouseButtons.Left) tree.SelectedNode = e.Node; };
             tree.AfterSelect += (s, e) => ShowFolder((MFolder)e.Node.Tag);
             items.Format += (s, e) => e.Value = ((MItem)e.ListItem).Subject;
             items.DoubleClick += (s, e) => (items.SelectedItem as MItem)?.Display();

@@ -135,7 +135,6 @@ namespace ZenneNor.Tests
         [Fact]
         public void FolderMovesOutOfTheirPlaceAreRefused()
         {
-            // Folders no other test switches to: the model keeps the listeners of folders switched away from.
             MFolder root = Folder("OXtender 2 - anna"), publicFolders = Folder("Public folders"), tasks = Folder("Tasks"), addressBook = Folder("Global address book");
             MFolder collected = Folder("Contacts").Folders.Add("Collected addresses");
             host.Provider.Props(collected.EntryID)[Provider.PR_OXFOLDER_ID] = Globals.ContactCollectFolderID;
@@ -169,6 +168,9 @@ namespace ZenneNor.Tests
             Assert.Same(team, contact.Folder);
 
             MItem call = shared.Items.List.First();
+            // Shown again: the listener of its first showing no longer checks.
+            ns.App.Explorer.CurrentFolder = shared;
+            ns.App.Explorer.CurrentFolder = calendar;
             ns.App.Explorer.CurrentFolder = shared;
             Assert.Contains(Resources.ErrorNoMoveFromSharedFolder, Answering(() => call.Move(calendar)).Single());
             // To the trash: the task dialog offers the hard delete; Cancel keeps the item.

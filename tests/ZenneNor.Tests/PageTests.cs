@@ -105,11 +105,13 @@ namespace ZenneNor.Tests
             Application.DoEvents();
             decimal interval = F<NumericUpDown>(dialog, "numericUpDownPollingInterval").Value == 300 ? 200 : 300; // minutes
             F<NumericUpDown>(dialog, "numericUpDownPollingInterval").Value = interval;
+            F<NumericUpDown>(dialog, "numericUpDownSyncMsgMax").Value = interval / 2; // the provider's, in its own key
             F<Button>(dialog, "buttonOK").PerformClick();
             Assert.Equal((int)interval * 60000, Configuration.Settings.PollingInterval);
             dialog = new OptionsDialog();
             dialog.Show();
             Application.DoEvents();
+            Assert.Equal(interval / 2, F<NumericUpDown>(dialog, "numericUpDownSyncMsgMax").Value);
             F<TabControl>(dialog, "tabControl").SelectedTab = F<TabPage>(dialog, "tabPageFeedback");
             F<Button>(dialog, "buttonSendFeedback").PerformClick();
             Assert.Equal(Configuration.Settings.FeedbackEMail, dialog.ComposedMail.To);
@@ -169,6 +171,9 @@ namespace ZenneNor.Tests
             Until(() => tree.Nodes.Count > 0);
             TreeNode inbox = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Inbox");
             inbox.Expand();
+            // The Inbox may not be unsubscribed: it keeps its check.
+            inbox.Checked = false;
+            Assert.True(inbox.Checked);
             TreeNode archive = inbox.Nodes.Cast<TreeNode>().First(n => n.Text == "Archive");
             Assert.False(archive.Checked);
             archive.Checked = true;

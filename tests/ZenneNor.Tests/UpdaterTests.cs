@@ -26,9 +26,11 @@ namespace ZenneNor.Tests
         }
 
         [Fact]
-        public void ProcessArgsRefusesAMissingArgument()
+        public void ProcessArgsRefusesAMissingOrEmptyArgument()
         {
             Assert.False(MeldaToTools.ProcessArgs(Args().Take(13).ToArray(), out _));
+            // Update... without an offer: an empty download URL.
+            Assert.False(MeldaToTools.ProcessArgs(Args().Select(a => a.StartsWith("http") ? "" : a).ToArray(), out _));
         }
 
         [Fact]

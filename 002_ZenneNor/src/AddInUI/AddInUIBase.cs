@@ -1028,12 +1028,16 @@ namespace ZenneNor.AddInUI {
         public void ShowBalloonTip(int timeout, string tipTitle, string tipText, ToolTipIcon tipIcon) {
             try {
                 if (Configuration.Settings.ShowStatusInTray) {
-                    if (null == trayIcon) {
-                        Logger.Info("Creating tray icon.");
-                        trayIcon = new TrayIcon();
-                        trayIcon.Visible = true;
-                    }
-                    trayIcon.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
+                    // The version check calls this on its own thread, and Mono's NotifyIcon makes
+                    // the balloon on the calling thread: it is shown on the UI thread.
+                    Utils.InvokeUI(delegate {
+                        if (null == trayIcon) {
+                            Logger.Info("Creating tray icon.");
+                            trayIcon = new TrayIcon();
+                            trayIcon.Visible = true;
+                        }
+                        trayIcon.ShowBalloonTip(timeout, tipTitle, tipText, tipIcon);
+                    });
                 }
             }
             catch (Exception ex) {

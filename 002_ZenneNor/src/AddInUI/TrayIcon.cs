@@ -309,9 +309,11 @@ namespace ZenneNor.AddInUI
             t.GetField( "text", hidden ).SetValue( ni, text );
 
             // if not null (that is, visible), call method to update text
-            // (Mono's NotifyIcon has no "added" field: there the new text shows with its next update)
+            // (Mono's NotifyIcon has no "added" field: there its Text setter's Recalculate updates it)
             FieldInfo added = t.GetField( "added", hidden );
-            if ( null != added && (bool)added.GetValue( ni ) )
+            if ( null == added )
+                t.GetMethod( "Recalculate", hidden ).Invoke( ni, null );
+            else if ( (bool)added.GetValue( ni ) )
                 t.GetMethod( "UpdateIcon", hidden ).Invoke( ni, new object[] { true } );
         }
 

@@ -116,10 +116,8 @@ namespace ZenneNor.Configuration {
 							}
 						}
 
-						// Values are looked up by the exact property name, while Save writes them
-						// lower-cased; registry value names compare case-insensitively, so both
-						// refer to the same value.
-						object value = userKey.GetValue(property.Name);
+						// Values are looked up by the lower-cased property name, as Save writes them.
+						object value = userKey.GetValue(property.Name.ToLower());
 						if (value == null) { // if nothing is set use defaults
 							continue;
 						}
@@ -162,7 +160,7 @@ namespace ZenneNor.Configuration {
 
 						object value = property.GetValue(this, null);
 						if (value == null) {
-							userKey.DeleteValue(property.Name, false);
+							userKey.DeleteValue(property.Name.ToLower(), false);
 							continue;
 						}
 

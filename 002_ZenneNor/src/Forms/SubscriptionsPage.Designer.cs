@@ -26,6 +26,7 @@ namespace ZenneNor.Forms
             this.treeViewSubscriptions.Name = "treeViewSubscriptions";
             this.treeViewSubscriptions.Size = new System.Drawing.Size(327, 329);
             this.treeViewSubscriptions.TabIndex = 0;
+            this.treeViewSubscriptions.BeforeCheck += new System.Windows.Forms.TreeViewCancelEventHandler(this.treeViewSubscriptions_BeforeCheck);
             this.treeViewSubscriptions.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.treeViewSubscriptions_AfterCheck);
             this.treeViewSubscriptions.DrawNode += new System.Windows.Forms.DrawTreeNodeEventHandler(this.tv_DrawNode);
             this.treeViewSubscriptions.BeforeExpand += new System.Windows.Forms.TreeViewCancelEventHandler(this.treeViewSubscriptions_BeforeExpand);

@@ -370,6 +370,15 @@ namespace ZenneNor.Forms
         }
 
         /// <summary>
+        /// Where TVM_SETITEM hides no checkbox (Mono), a folder that may not be subscribed keeps
+        /// its check.
+        /// </summary>
+        private void treeViewSubscriptions_BeforeCheck(object sender, TreeViewCancelEventArgs e)
+        {
+            e.Cancel = !((OXTreeNode)e.Node).ShowCheckbox;
+        }
+
+        /// <summary>
         /// Every node the user can tick must have an entry in dict under its folder id, or the
         /// indexer throws.
         /// </summary>

@@ -58,8 +58,12 @@ namespace ZenneNor.Outlook
                 if (this.Explorer.CurrentFolder != this.CurrentFolder)
                 {
                     Logger.Verbose("{0}: current folder has changed.", this);                    
-                    // The previous folder's listener is dropped before its folder is released, so
-                    // no listener keeps a reference to a released COM object.
+                    // The previous folder's listener is unadvised and dropped before its folder is
+                    // released, so no listener keeps a reference to a released COM object.
+                    if (null != this.folderListener)
+                    {
+                        this.folderListener.Unadvise();
+                    }
                     this.folderListener = null;
 
                     // release old COM object

@@ -82,6 +82,22 @@ namespace ZenneNor.Outlook
             }
         }
 
+        /// <summary>
+        /// Stops this listener, its folders' handlers and its child listeners, before it is
+        /// dropped.
+        /// </summary>
+        public void Unadvise()
+        {
+            folderEventProvider.BeforeFolderMove -= folderEventProvider_BeforeFolderMove;
+            folderEventProvider.BeforeItemMove -= folderEventProvider_BeforeItemMove;
+            folders.FolderAdd -= folders_FolderAdd;
+            folders.FolderRemove -= folders_FolderRemove;
+            foreach (FolderListener listener in folderListeners.Values)
+            {
+                listener.Unadvise();
+            }
+        }
+
         public MAPIFolder Folder { get; private set; }
 
         public string FolderEntryID { get; private set; }
@@ -533,6 +549,10 @@ namespace ZenneNor.Outlook
                 if (null == folders || 0 == folders.Count)
                 {
                     Logger.Verbose("{0}: Removing all child listeners.", this);
+                    foreach (FolderListener listener in folderListeners.Values)
+                    {
+                        listener.Unadvise();
+                    }
                     folderListeners.Clear();
                 }
                 else
@@ -563,6 +583,7 @@ namespace ZenneNor.Outlook
                     {
                         Logger.Verbose("{0}: Removing {1}.", this, folderListeners[entryID]);
                         // remove event listener belongs to current folder
+                        folderListeners[entryID].Unadvise();
                         folderListeners.Remove(entryID);
                     }
                     // Forces finalisation so the dropped listeners let go of their COM folder

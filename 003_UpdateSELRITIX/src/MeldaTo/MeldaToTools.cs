@@ -12,7 +12,7 @@ namespace MeldaTo
         private const string PasswordKey = "UPDATER_KEY_PLACEHOLDER";
 
         /// <summary>
-        /// Reads "-name value" pairs; false when one of the seven arguments is missing.
+        /// Reads "-name value" pairs; false when one of the seven arguments is missing or empty.
         /// </summary>
         public static bool ProcessArgs(string[] args, out MeldaToInformation info)
         {
@@ -24,7 +24,7 @@ namespace MeldaTo
 
             foreach (string name in new string[] { "-username", "-password", "-downloadurl", "-availableaddinversion", "-profilename", "-productname", "-md5" })
             {
-                if (!values.ContainsKey(name))
+                if (!values.ContainsKey(name) || values[name].Length == 0)
                 {
                     Logger.Error("Argument {0} is missing", name);
                     return false;

@@ -121,9 +121,6 @@ namespace ZenneNor.Public.Ajax.Common
 
 		[JsonIgnore]
 		private double jsonRecurrenceDatePosition = Double.MinValue;
-		/// <summary>
-		/// The JSON name ends in a space, so it only matches a server key spelled the same way.
-		/// </summary>
 		[JsonName("recurrence_date_position")]
 		[DefaultValue(Double.MinValue)]
 		[OXColumnID(208)]
@@ -172,9 +169,6 @@ namespace ZenneNor.Public.Ajax.Common
 
 		[JsonIgnore]
 		private double[] jsonChangeExceptions;
-		/// <summary>
-		/// The JSON name carries a trailing space, as does delete_exceptions below.
-		/// </summary>
 		[JsonName("change_exceptions")]
 		[DefaultValue(null)]
 		[OXColumnID(210)]

@@ -6,7 +6,8 @@ namespace Microsoft.Office.Interop.Outlook
 
     /// <summary>
     /// Exposes the folder's BeforeFolderMove and BeforeItemMove over IConnectionPoint, as
-    /// ItemEvents_10_EventProviderEx does for items, with one sink advised on the first add.
+    /// ItemEvents_10_EventProviderEx does for items, with one sink advised on the first add and
+    /// unadvised when the last handler is removed.
     /// </summary>
     internal sealed class MAPIFolderEvents_12_EventProviderEx : MAPIFolderEvents_12_Event
     {
@@ -27,16 +28,23 @@ namespace Microsoft.Office.Interop.Outlook
             this.m_ConnectionPoint.Advise(this.m_Sink, out this.m_Sink.m_dwCookie);
         }
 
+        void Release()
+        {
+            if (this.m_ConnectionPoint == null || this.m_Sink.m_BeforeFolderMoveDelegate != null || this.m_Sink.m_BeforeItemMoveDelegate != null) return;
+            this.m_ConnectionPoint.Unadvise(this.m_Sink.m_dwCookie);
+            this.m_ConnectionPoint = null;
+        }
+
         public event MAPIFolderEvents_12_BeforeFolderMoveEventHandler BeforeFolderMove
         {
             add { this.Init(); this.m_Sink.m_BeforeFolderMoveDelegate += value; }
-            remove { this.m_Sink.m_BeforeFolderMoveDelegate -= value; }
+            remove { this.m_Sink.m_BeforeFolderMoveDelegate -= value; this.Release(); }
         }
 
         public event MAPIFolderEvents_12_BeforeItemMoveEventHandler BeforeItemMove
         {
             add { this.Init(); this.m_Sink.m_BeforeItemMoveDelegate += value; }
-            remove { this.m_Sink.m_BeforeItemMoveDelegate -= value; }
+            remove { this.m_Sink.m_BeforeItemMoveDelegate -= value; this.Release(); }
         }
     }
 
