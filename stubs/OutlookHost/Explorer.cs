@@ -56,16 +56,26 @@ namespace OutlookHost
             items.ContextMenuStrip = new ContextMenuStrip();
             items.ContextMenuStrip.Items.Add("Cut", null, (s, e) => cut = items.SelectedItem);
             items.ContextMenuStrip.Items.Add("Delete", null, (s, e) => { (items.SelectedItem as MItem)?.Delete(); ShowFolder((MFolder)host.App.Explorer.CurrentFolder); });
+            // The item Cut marked joins the selected mail as an attached item.
+            items.ContextMenuStrip.Items.Add("Attach", null, (s, e) =>
+            {
+                if (!(items.SelectedItem is MMailItem mail) || cut == null) return;
+                mail.Attachments.Add(cut);
+                ShowItem(mail);
+            });
             items.SelectedIndexChanged += (s, e) =>
             {
                 host.App.Explorer.Selection.List.Clear();
                 if (items.SelectedItem != null) host.App.Explorer.Selection.List.Add(items.SelectedItem);
+                if (items.SelectedItem is MItem item) ShowItem(item);
             };
             tree.NodeMouseClick += (s, e) => { clicked = e.Node; if (e.Button == MouseButtons.Left) tree.SelectedNode = e.Node; };
             tree.AfterSelect += (s, e) => ShowFolder((MFolder)e.Node.Tag);
             items.Format += (s, e) => e.Value = ((MItem)e.ListItem).Subject;
             items.DoubleClick += (s, e) => (items.SelectedItem as MItem)?.Display();
             host.App.Inspectors.NewInspector += i => new Inspector(host.App, (MInspector)i).Show(this);
+            if (host.Provider != null)
+                Say("service_id: " + host.Provider.ServiceID);
             if (host.Provider != null)
                 host.Provider.Logged += line => { if (IsHandleCreated) BeginInvoke((Action)(() => output.AppendText("provider: " + line + "\r\n"))); };
 
@@ -107,6 +117,16 @@ namespace OutlookHost
         }
 
         static string Hex(int rc) => "0x" + rc.ToString("X8");
+
+        // A line in the panel's output and on the console, as the provider's lines are.
+        void Say(string line)
+        {
+            Console.WriteLine(line);
+            output.AppendText(line + "\r\n");
+        }
+
+        // What the provider's calls take of an item: its entry id; of a mail its format and attachments.
+        void ShowItem(MItem item) => Say("item: " + item.EntryID + (item is MMailItem mail ? ", " + mail.BodyFormat + ", " + mail.Attachments.Count + " attachments" : ""));
 
         Button Button(string name, Func<string> call)
         {
@@ -229,7 +249,8 @@ namespace OutlookHost
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
                 var apply = new Button { Text = "Apply", Enabled = false };
-                Action applyAll = () => { foreach (PropertyPage page in pages.List) if (page.Dirty) page.Apply(); apply.Enabled = false; };
+                // A page whose Apply was refused stays changed, and Apply stays enabled for it.
+                Action applyAll = () => { foreach (PropertyPage page in pages.List) if (page.Dirty) page.Apply(); apply.Enabled = pages.List.OfType<PropertyPage>().Any(p => p.Dirty); };
                 apply.Click += (s, e) => applyAll();
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
                 buttons.Controls.AddRange(new Control[] { apply, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel }, ok });
@@ -256,7 +277,8 @@ namespace OutlookHost
         }
     }
 
-    // An item's window: Save raises the item's Write, Close its Close.
+    // An item's window: Save raises the item's Write, Close its Close. Appointments and tasks have
+    // Outlook's recurrence choices, mails its "Delete after sending".
     class Inspector : Form
     {
         public Inspector(MApplication app, MInspector inspector)
@@ -266,8 +288,25 @@ namespace OutlookHost
             Size = new Size(420, 160);
             var subject = new TextBox { Text = item.Subject, Dock = DockStyle.Top };
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
+            var recurrence = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top, Items = { "No recurrence", "Weekly", "Every weekday", "Regenerating" } };
+            if (item is MAppointmentItem || item is MTaskItem)
+            {
+                recurrence.SelectedIndex = item.Pattern == null ? 0 : item.Pattern.Regenerate ? 3 : item.Pattern.Interval == 0 ? 2 : 1;
+                Controls.Add(recurrence);
+            }
+            if (item is MMailItem mail)
+            {
+                var deleteAfter = new CheckBox { Text = "Delete after sending", Checked = mail.DeleteAfterSubmit, Dock = DockStyle.Top };
+                deleteAfter.CheckedChanged += (s, e) => { mail.DeleteAfterSubmit = deleteAfter.Checked; deleteAfter.Checked = mail.DeleteAfterSubmit; };
+                Controls.Add(deleteAfter);
+            }
             var save = new Button { Text = "Save" };
-            save.Click += (s, e) => { item.Subject = subject.Text; item.Save(); };
+            save.Click += (s, e) =>
+            {
+                item.Subject = subject.Text;
+                if (recurrence.Parent != null) Recur(item, recurrence.SelectedIndex);
+                item.Save();
+            };
             var close = new Button { Text = "Close" };
             close.Click += (s, e) => Close();
             buttons.Controls.AddRange(new Control[] { save, close });
@@ -279,6 +318,17 @@ namespace OutlookHost
                 inspector.CloseWindow(OlInspectorClose.olDiscard);
                 e.Cancel = app.Inspectors.List.Contains(inspector);
             };
+        }
+
+        // The choice through the item's pattern: weekly on Mondays, every weekday (weekly with
+        // interval 0, Monday to Friday), or regenerating.
+        static void Recur(MItem item, int choice)
+        {
+            if (choice == 0) { item.Pattern = null; return; }
+            var pattern = (MRecurrencePattern)item.GetRecurrencePattern();
+            pattern.Interval = choice == 2 ? 0 : 1;
+            pattern.DayOfWeekMask = choice == 2 ? OlDaysOfWeek.olMonday | OlDaysOfWeek.olTuesday | OlDaysOfWeek.olWednesday | OlDaysOfWeek.olThursday | OlDaysOfWeek.olFriday : OlDaysOfWeek.olMonday;
+            pattern.Regenerate = choice == 3;
         }
     }
 }

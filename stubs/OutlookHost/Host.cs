@@ -52,7 +52,7 @@ namespace OutlookHost
             Service service = profile == null ? null : Enumerable.Range(1, profile.Services.Count).Select(i => profile.Services[i]).FirstOrDefault(s => s.ServiceName == "SYTENOR_SVC");
             if (service != null)
             {
-                Provider = new Provider(App.Session) { Profile = profile.Name, ServerURL = (string)service.GetProperty(0x6600001E),
+                Provider = new Provider(App.Session) { Profile = profile.Name, ServiceID = service.UID, ServerURL = (string)service.GetProperty(0x6600001E),
                     User = (string)service.GetProperty(0x6601001F), Password = (string)service.GetProperty(0x67F0001F) };
                 Provider.UserID = ServerUserID(Provider.ServerURL, Provider.User, Provider.Password);
             }
@@ -73,6 +73,8 @@ namespace OutlookHost
                 key.SetValue("", typeof(Host).Assembly.Location);
                 key.SetValue("Path", Path.GetDirectoryName(typeof(Host).Assembly.Location));
             }
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Control\Nls\CodePage"))
+                key.SetValue("ACP", "1252");
         }
 
         // The user's id on the server: the user whose address starts with the login name. The
@@ -106,13 +108,13 @@ namespace OutlookHost
         }
 
         // The store's folders and a few items; the provider knows each folder's server id, type,
-        // permissions, own rights and (mail folders) capabilities.
+        // permissions, own rights, owner (creator) and (mail folders) capabilities.
         void AddFolders()
         {
             const int all = 403710016, read = 257;
             string own = "[{\"bits\":" + all + ",\"entity\":" + Provider?.UserID + ",\"group\":false}]";
             MFolder root = App.Session.Folders.Add(Provider == null ? "Personal Folders" : "OXtender 2 - " + Provider.User);
-            MFolder Add(MFolder parent, string name, object kind, string id, int type, int rights, string permissions, string item = null)
+            MFolder Add(MFolder parent, string name, object kind, string id, int type, int rights, string permissions, string item = null, int? owner = null)
             {
                 MFolder folder = parent?.Folders.Add(name, kind) ?? root;
                 if (kind is OlDefaultFolders d && !App.Session.Defaults.ContainsKey(d)) App.Session.Defaults[d] = folder;
@@ -120,6 +122,7 @@ namespace OutlookHost
                 {
                     MItem i = (MItem)folder.Items.Add();
                     i.Subject = item;
+                    if (i is MContactItem contact) contact.FileAs = item;
                     i.Save();
                 }
                 if (Provider == null) return folder;
@@ -129,6 +132,12 @@ namespace OutlookHost
                 props[Provider.PR_OXFOLDER_OWN_RIGHTS] = rights;
                 props[Provider.PR_OXFOLDER_PERMISSIONS] = permissions;
                 if (type == 7) props[Provider.PR_OXFOLDER_CAPABILITES] = 17;
+                if (type != 5 && type != 2)
+                {
+                    // The folder's owner: the user, or who shares it; the server names none for public folders.
+                    Provider.OX2ABEID(OXABEIDTYPE.OXABEID_USER, (uint)(owner ?? Provider.UserID), out string creator);
+                    props[Provider.PR_CREATOR_ENTRYID] = creator;
+                }
                 return folder;
             }
             Add(null, null, null, "1", 5, 1, "[]");
@@ -140,10 +149,10 @@ namespace OutlookHost
             Add(root, "Contacts", OlDefaultFolders.olFolderContacts, "25", 1, all, own, "Berg, Anna");
             Add(root, "Tasks", OlDefaultFolders.olFolderTasks, "26", 1, all, own, "Write the report");
             MFolder publicFolders = Add(root, "Public folders", null, "2", 5, 1, "[]");
-            Add(publicFolders, "Global address book", OlDefaultFolders.olFolderContacts, "6", 2, read, "[{\"bits\":257,\"entity\":0,\"group\":true}]");
+            Add(publicFolders, "Global address book", OlDefaultFolders.olFolderContacts, "6", 2, read, "[{\"bits\":257,\"entity\":0,\"group\":true}]", "Kuhn, Ben");
             MFolder shared = Add(root, "Shared folders", null, "3", 5, 1, "[]");
             Add(shared, "Calendar (ben)", OlDefaultFolders.olFolderCalendar, "27", 3, read,
-                "[{\"bits\":" + all + ",\"entity\":4,\"group\":false},{\"bits\":257,\"entity\":" + Provider?.UserID + ",\"group\":false}]", "Sales call");
+                "[{\"bits\":" + all + ",\"entity\":4,\"group\":false},{\"bits\":257,\"entity\":" + Provider?.UserID + ",\"group\":false}]", "Sales call", 4);
         }
 
         // MAPI32's HrGetOneProp/HrSetOneProp on a folder of the provider's store: PR_IOXSYNC is the

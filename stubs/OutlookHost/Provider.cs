@@ -13,11 +13,11 @@ namespace OutlookHost
 {
     public class Provider : IOXSync
     {
-        public const uint PR_ENTRY_ID = 0x0FFF0102, PR_PARENT_ENTRYID = 0x0E090102, PR_DISPLAY_NAME = 0x3001001F, PR_CONTAINER_CLASS = 0x3613001F;
+        public const uint PR_ENTRY_ID = 0x0FFF0102, PR_PARENT_ENTRYID = 0x0E090102, PR_DISPLAY_NAME = 0x3001001F, PR_CONTAINER_CLASS = 0x3613001F, PR_CREATOR_ENTRYID = 0x3FF90102;
         public const uint PR_OXFOLDER_ID = 0x6701001F, PR_OXFOLDER_PERMISSIONS = 0x6702001F, PR_OXFOLDER_OWN_RIGHTS = 0x67030003,
             PR_OXFOLDER_TYPE = 0x67040003, PR_OXFOLDER_CAPABILITES = 0x67050003;
 
-        public string Profile, ServerURL, User, Password;
+        public string Profile, ServiceID, ServerURL, User, Password;
         public int UserID, SyncOn = 1;
         public readonly List<string> Log = new List<string>();
         public event Action<string> Logged;

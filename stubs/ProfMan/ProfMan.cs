@@ -206,6 +206,8 @@ namespace ProfMan
 
         public Providers Providers { get { return new Providers(KeyPath); } }
 
+        public string UID { get { return KeyPath.Substring(KeyPath.LastIndexOf('\\') + 1); } }
+
         /// <summary>
         /// A configured property by tag, null when not set; PT_BOOLEAN tags read back as bool.
         /// </summary>

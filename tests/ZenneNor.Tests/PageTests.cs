@@ -146,7 +146,8 @@ namespace ZenneNor.Tests
         [Fact]
         public void PermissionsPageAddsAUserThroughSelectUsersDialog()
         {
-            var page = Page<FolderPermissionsPage>("Inbox");
+            // A private folder: its owner (the provider's creator) must stay its administrator.
+            var page = Page<FolderPermissionsPage>("Calendar");
             var list = F<ListView>(page, "listViewPermissions");
             Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.Text == "Berg, Anna");
             modal = f =>
@@ -159,7 +160,7 @@ namespace ZenneNor.Tests
             F<Button>(page, "buttonAdd").PerformClick();
             Assert.Contains(list.Items.Cast<ListViewItem>(), i => i.Text == "Kuhn, Ben");
             ((PropertyPage)page).Apply();
-            string entry = host.App.Session.AllFolders.First(f => f.Name == "Inbox").EntryID;
+            string entry = host.App.Session.AllFolders.First(f => f.Name == "Calendar").EntryID;
             Assert.Contains("\"entity\":\"4\"", (string)host.Provider.Props(entry)[OutlookHost.Provider.PR_OXFOLDER_PERMISSIONS]);
         }
 
