@@ -113,7 +113,7 @@ namespace OutlookHost
         {
             const int all = 403710016, read = 257;
             string own = "[{\"bits\":" + all + ",\"entity\":" + Provider?.UserID + ",\"group\":false}]";
-            MFolder root = App.Session.Folders.Add(Provider == null ? "Personal Folders" : "OXtender 2 - " + Provider.User);
+            MFolder root = App.Session.Folders.Add(Provider == null ? "Personal Folders" : "ZenneNor - " + Provider.User);
             MFolder Add(MFolder parent, string name, object kind, string id, int type, int rights, string permissions, string item = null, int? owner = null)
             {
                 MFolder folder = parent?.Folders.Add(name, kind) ?? root;
@@ -141,7 +141,7 @@ namespace OutlookHost
                 return folder;
             }
             Add(null, null, null, "1", 5, 1, "[]");
-            Add(root, "Inbox", OlDefaultFolders.olFolderInbox, "default0/INBOX", 7, all, own, "Welcome to OXtender 2");
+            Add(root, "Inbox", OlDefaultFolders.olFolderInbox, "default0/INBOX", 7, all, own, "Welcome to ZenneNor");
             Add(root, "Sent Items", null, "default0/Sent", 7, all, own);
             Add(root, "Drafts", OlDefaultFolders.olFolderDrafts, "default0/Drafts", 7, all, own);
             Add(root, "Deleted Items", OlDefaultFolders.olFolderDeletedItems, "default0/Trash", 7, all, own);

@@ -135,7 +135,7 @@ namespace ZenneNor.Tests
         [Fact]
         public void FolderMovesOutOfTheirPlaceAreRefused()
         {
-            MFolder root = Folder("OXtender 2 - anna"), publicFolders = Folder("Public folders"), tasks = Folder("Tasks"), addressBook = Folder("Global address book");
+            MFolder root = Folder("ZenneNor - anna"), publicFolders = Folder("Public folders"), tasks = Folder("Tasks"), addressBook = Folder("Global address book");
             MFolder collected = Folder("Contacts").Folders.Add("Collected addresses");
             host.Provider.Props(collected.EntryID)[Provider.PR_OXFOLDER_ID] = Globals.ContactCollectFolderID;
             host.Provider.Props(collected.EntryID)[Provider.PR_OXFOLDER_TYPE] = 1;

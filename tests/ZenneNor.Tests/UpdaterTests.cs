@@ -13,7 +13,7 @@ namespace ZenneNor.Tests
         static string[] Args() => new[] { "UpdateSELRITIX.exe", "-username", "anna",
             "-password", OXCrypt.EncryptString("secret", "UPDATER_KEY_PLACEHOLDER"),
             "-downloadurl", "http://127.0.0.1:8008/ajax/updater/installer/AddInSetup.msi", "-availableaddinversion", "7.2.1",
-            "-profilename", "Test", "-productname", "OXtender 2", "-md5", "021346e8d69b96acef621310b9291233" };
+            "-profilename", "Test", "-productname", "ZenneNor", "-md5", "021346e8d69b96acef621310b9291233" };
 
         [Fact]
         public void ProcessArgsDecryptsThePasswordTheAddInEncrypted()
