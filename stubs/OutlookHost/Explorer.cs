@@ -75,9 +75,10 @@ namespace OutlookHost
             items.DoubleClick += (s, e) => (items.SelectedItem as MItem)?.Display();
             host.App.Inspectors.NewInspector += i => new Inspector(host.App, (MInspector)i).Show(this);
             if (host.Provider != null)
+            {
                 Say("service_id: " + host.Provider.ServiceID);
-            if (host.Provider != null)
                 host.Provider.Logged += line => { if (IsHandleCreated) BeginInvoke((Action)(() => output.AppendText("provider: " + line + "\r\n"))); };
+            }
 
             var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
             panel.Controls.Add(new Label { Text = "Provider:", AutoSize = true, Anchor = AnchorStyles.Left });
