@@ -250,8 +250,9 @@ namespace OutlookHost
                 var tabs = new TabControl { Dock = DockStyle.Fill };
                 var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
                 var apply = new Button { Text = "Apply", Enabled = false };
-                // A page whose Apply was refused stays changed, and Apply stays enabled for it.
-                Action applyAll = () => { foreach (PropertyPage page in pages.List) if (page.Dirty) page.Apply(); apply.Enabled = pages.List.OfType<PropertyPage>().Any(p => p.Dirty); };
+                // Each page tells its site when it is changed or applied (the site's StatusChange
+                // below), so a page whose Apply was refused keeps Apply enabled.
+                Action applyAll = () => { foreach (PropertyPage page in pages.List) if (page.Dirty) page.Apply(); };
                 apply.Click += (s, e) => applyAll();
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
                 buttons.Controls.AddRange(new Control[] { apply, new Button { Text = "Cancel", DialogResult = DialogResult.Cancel }, ok });
