@@ -79,7 +79,7 @@ namespace ZenneNor.SupportTool
             // becomes "Foo". A message with no ']' after its first character is dropped.
             if (0 < closeBracketIndex)
             {
-                textBox.AppendText(message.Substring(closeBracketIndex + 2));
+                textBox.AppendText(message.Substring(Math.Min(closeBracketIndex + 2, message.Length)));
             }
         }
     }
