@@ -57,7 +57,10 @@ namespace ZenneNor.AddInUI
 
         public static void Add(ZenneNor.AddInCall.ErrorDialogCall call, ZenneNor.AddInCall.ErrorDialogResult result)
         {
-            HandledErrors.instance.AddHandledError(call, result);
+            lock (HandledErrors.instance.handledErrors)
+            {
+                HandledErrors.instance.AddHandledError(call, result);
+            }
         }
 
         private int GetCount()
@@ -91,8 +94,8 @@ namespace ZenneNor.AddInUI
                 }
             }
 
-            // Add throws when the same call is already present. Only GetHandledErrors takes the
-            // lock, so adding does not lock.
+            // Add throws when the same call is already present. The caller holds the same lock
+            // that GetHandledErrors takes.
             this.handledErrors.Add(call, result);
         }
 
