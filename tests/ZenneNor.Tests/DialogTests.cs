@@ -76,6 +76,14 @@ namespace ZenneNor.Tests
                 if (form is MailFilterDialog)
                 {
                     Click(form, "buttonNew");
+                    // The new rule is selected; editing shows its condition and action again.
+                    Click(form, "buttonEdit");
+                    Click(form, "buttonOK");
+                }
+                else if (form is MailFilterRuleDialog && "Priority" == Get<TextBox>(form, "textBoxRuleName").Text)
+                {
+                    Assert.Equal("contains", Table(form, "tableLayoutPanelConditions").GetControlFromPosition(1, 0).Text);
+                    Assert.Equal("boss@example.org", Table(form, "tableLayoutPanelActions").GetControlFromPosition(1, 0).Text);
                     Click(form, "buttonOK");
                 }
                 else if (form is MailFilterRuleDialog)

@@ -842,6 +842,7 @@ namespace ZenneNor.Forms
             checkBoxProcessSubsequent.Checked = true;
 
             tableLayoutPanelConditions.Controls.Clear();
+            tableLayoutPanelConditions.RowCount = 1;
             tableLayoutPanelConditions.RowStyles.Clear();
             tableLayoutPanelConditions.ColumnStyles.Clear();
             tableLayoutPanelConditions.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33.3333F));
@@ -851,6 +852,7 @@ namespace ZenneNor.Forms
             tableLayoutPanelConditions.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 40));
 
             tableLayoutPanelActions.Controls.Clear();
+            tableLayoutPanelActions.RowCount = 1;
             tableLayoutPanelActions.RowStyles.Clear();
             tableLayoutPanelActions.ColumnStyles.Clear();
             tableLayoutPanelActions.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50.0F));
