@@ -295,7 +295,8 @@ namespace ZenneNor.Forms {
                 // picture".
                 if (null != response && !response.HasErrors && null != response.RawData && 0 < response.RawData.Length) {
                     ImageConverter imgCv = new ImageConverter();
-                    pbMain.Image = imgCv.ConvertFrom(response.RawData) as System.Drawing.Image;
+                    System.Drawing.Image contactImage = imgCv.ConvertFrom(response.RawData) as System.Drawing.Image;
+                    pbMain.BeginInvoke((MethodInvoker)delegate { pbMain.Image = contactImage; });
                     Logger.Verbose("Contact image loaded successfully.");
                 }
                 else {
