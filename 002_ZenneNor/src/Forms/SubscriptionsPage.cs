@@ -105,6 +105,10 @@ namespace ZenneNor.Forms
         private PropertyPageSite subscriptionPageSite;
         private bool dirty = false;
 
+        // Fetch threads run one at a time; only the most recently requested account is loaded.
+        private readonly object fetchLock = new object();
+        private volatile object latestMailAccountID = null;
+
         // Subscription Input
         Dictionary<string, SubscriptionInfo> dict = new Dictionary<string, SubscriptionInfo>();
 
@@ -357,7 +361,14 @@ namespace ZenneNor.Forms
         /// </summary>
         private void doIt(object mailAccountID)
         {
-            OXSubscriptionTools.FetchSubscriptions(treeViewSubscriptions, ref dict, mailAccountID.ToString(), progressBarMain);
+            lock (fetchLock)
+            {
+                if (!Equals(mailAccountID, latestMailAccountID))
+                {
+                    return;
+                }
+                OXSubscriptionTools.FetchSubscriptions(treeViewSubscriptions, ref dict, mailAccountID.ToString(), progressBarMain);
+            }
         }
 
         private void comboBoxAccount_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -366,7 +377,9 @@ namespace ZenneNor.Forms
             //El filtro de cuentas de correo solo aplica para las carpetas de correo
             ParameterizedThreadStart threadStart = new ParameterizedThreadStart(doIt);
             Thread thread = new Thread(threadStart);
-            thread.Start(((OXMailAccountComboBoxItem)comboBoxAccount.SelectedItem).Value);
+            object mailAccountID = ((OXMailAccountComboBoxItem)comboBoxAccount.SelectedItem).Value;
+            latestMailAccountID = mailAccountID;
+            thread.Start(mailAccountID);
         }
 
         /// <summary>
