@@ -153,6 +153,7 @@ namespace ZenneNor
             catch (Exception ex)
             {
                 ZenneNor.Public.Tools.LogException(ex, "Error building GAL index");
+                index = null;
             }
             finally
             {
