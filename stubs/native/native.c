@@ -65,8 +65,8 @@ unsigned FormatMessage(unsigned flags, const void *source, unsigned id, unsigned
 /* No activation contexts: INVALID_HANDLE_VALUE tells the caller to go on without one. */
 void *CreateActCtx(const void *actctx) { return (void *)-1; }
 void *CreateActCtxA(const void *actctx) { return (void *)-1; }
-int ActivateActCtx(void *actctx, unsigned *cookie) { *cookie = 0; return 0; }
-int DeactivateActCtx(unsigned flags, unsigned cookie) { return 0; }
+int ActivateActCtx(void *actctx, void **cookie) { *cookie = 0; return 0; }
+int DeactivateActCtx(unsigned flags, void *cookie) { return 0; }
 
 /* Every program counts as a 64-bit Windows program (SCS_64BIT_BINARY). */
 int GetBinaryType(const char *path, unsigned *type) { *type = 6; return 1; }

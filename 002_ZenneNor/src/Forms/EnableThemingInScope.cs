@@ -14,21 +14,21 @@ namespace ZenneNor.Forms
 		const uint ACTCTX_FLAG_ASSEMBLY_DIRECTORY_VALID = 0x004;
 		static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);
 		static IntPtr hActCtx = IntPtr.Zero;
-		uint cookie;
+		IntPtr cookie;
 
 		public EnableThemingInScope(bool enable)
 		{
 			if (enable && EnsureActCtx() && !Kernel.ActivateActCtx(hActCtx, out cookie))
 			{
-				cookie = 0;
+				cookie = IntPtr.Zero;
 			}
 		}
 
 		public void Dispose()
 		{
-			if (0 != cookie && Kernel.DeactivateActCtx(0, cookie))
+			if (IntPtr.Zero != cookie && Kernel.DeactivateActCtx(0, cookie))
 			{
-				cookie = 0;
+				cookie = IntPtr.Zero;
 			}
 		}
 

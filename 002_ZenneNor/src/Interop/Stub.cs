@@ -62,9 +62,9 @@ namespace ZenneNor.Interop
 		/// The cookie has to be passed back to DeactivateActCtx to undo this activation.
 		/// </summary>
 		[DllImport("Kernel32.dll")]
-		public static extern bool ActivateActCtx(IntPtr hActCtx, out uint lpCookie);
+		public static extern bool ActivateActCtx(IntPtr hActCtx, out IntPtr lpCookie);
 
 		[DllImport("Kernel32.dll")]
-		public static extern bool DeactivateActCtx(uint dwFlags, uint lpCookie);
+		public static extern bool DeactivateActCtx(uint dwFlags, IntPtr lpCookie);
 	}
 }
