@@ -19,12 +19,12 @@ namespace ZenneNor
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Rectangle rec = e.ClipRectangle;
+            Rectangle rec = this.ClientRectangle;
             // Fill width is proportional to Value/Maximum, less 4 for the 2-pixel inset on each
             // side. For example, width 200, Value 50 and Maximum 100 give 96.
             rec.Width = (int)(rec.Width * ((double)Value / Maximum)) - 4;
             if (ProgressBarRenderer.IsSupported)
-                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, e.ClipRectangle);
+                ProgressBarRenderer.DrawHorizontalBar(e.Graphics, this.ClientRectangle);
             rec.Height = rec.Height - 4;
             SolidBrush brush = new SolidBrush(this.ForeColor);
             e.Graphics.FillRectangle(brush, 2, 2, rec.Width, rec.Height);
