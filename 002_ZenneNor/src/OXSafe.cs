@@ -109,7 +109,8 @@ namespace ZenneNor
             {
                 if (key != null)
                 {
-                    return OXDPAPI.Decrypt(ConvertToString(key.GetValue("ServerURL") as byte[])); 
+                    byte[] stored = key.GetValue("ServerURL") as byte[];
+                    if (stored != null) return OXDPAPI.Decrypt(ConvertToString(stored));
                 }
                 return null;
             }
@@ -148,7 +149,8 @@ namespace ZenneNor
             {
                 if (key != null)
                 {
-                    return OXDPAPI.Decrypt(ConvertToString(key.GetValue("Password") as byte[]));                                        
+                    byte[] stored = key.GetValue("Password") as byte[];
+                    if (stored != null) return OXDPAPI.Decrypt(ConvertToString(stored));
                 }
                 return null;
             }
