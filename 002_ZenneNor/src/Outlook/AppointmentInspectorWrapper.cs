@@ -62,7 +62,7 @@ namespace ZenneNor.Outlook
                             Resources.ErrorPleaseCorrectAndTryAgain);
                         MessageBox.Show(errorText, Configuration.Settings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    else if (this.IsPrivateWithParticipants())
+                    else if (!ZenreNor.Globals.ServerVersionBiggerOrEqual7Dot4 && this.IsPrivateWithParticipants())
                     {
                         // Servers at 7.4 or later accept private items with participants, so the
                         // save is blocked only on older servers.
