@@ -374,11 +374,10 @@ namespace ZenneNor.Outlook
 
                                 // ResultCheckbox is nullable. Only an explicit true sets
                                 // suppression, so null counts as unchecked.
-                                var suppressChecked = (dialogResult.ResultCheckbox == true);
+                                var suppressChecked = (dialogResult.ResultCheckbox == true) && dialogResult.ResultDialog == TaskDialogResult.Ok;
                                 Logger.Verbose("Setting suppress value for dialog \"FromShareToTrash\" to {0}", suppressChecked.ToString());
-                                // Saved whatever button was pressed. Ticking the box and pressing
-                                // Cancel still suppresses the dialog, and later moves to trash
-                                // then delete silently.
+                                // Saved whatever button was pressed, but suppression is only set
+                                // together with OK, so Cancel never leads to silent deletes later.
                                 TaskDialogTools.SuppressDialog("FromShareToTrash", suppressChecked);
 
                                 if (dialogResult.ResultDialog == TaskDialogResult.Ok)
