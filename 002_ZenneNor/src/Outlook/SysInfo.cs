@@ -272,7 +272,7 @@ namespace ZenneNor.Outlook
                 stringBuilder.Append("ProductName: ").AppendLine(Settings.ProductName);
                 stringBuilder.Append("ProfileName: ").AppendLine(Settings.ProfileName);
                 stringBuilder.Append("ServerURL: ").AppendLine(Settings.ServerURL);
-                stringBuilder.Append("SessionId: ").AppendLine(global::ZenneNor.Public.Ajax.Settings.SessionId);
+                stringBuilder.Append("SessionId: ").AppendLine(string.IsNullOrEmpty(global::ZenneNor.Public.Ajax.Settings.SessionId) ? "" : "********");
                 stringBuilder.Append("ThemePath: ").AppendLine(Settings.ThemePath);
                 stringBuilder.Append("UserID: ").AppendLine(Settings.UserID);
                 stringBuilder.Append("Username: ").AppendLine(Settings.Username);
