@@ -309,10 +309,12 @@ namespace ZenneNor.Public.Ajax
         private bool ValidateRemoteCertificate(object sender, X509Certificate certificate, X509Chain chain, System.Net.Security.SslPolicyErrors policyErrors)
         {
             // bypass, if configured
-            if (this.settings.BypassInvalidCertificates)
+            if (this.settings.BypassInvalidCertificates &&
+                sender is HttpWebRequest &&
+                ((HttpWebRequest)sender).RequestUri.Host == new Uri(this.settings.ServerURL).Host)
             {
-                // This callback is process-wide, so with bypass on it accepts any certificate for
-                // every request in the process, not only for this client.
+                // This callback is process-wide, so bypass is limited to requests to the
+                // configured server.
                 Logger.Warning("Bypassing invalid server certificate: '{0}'.", (object)policyErrors);
                 // Returning true lets the TLS handshake go on despite the reported policy errors.
                 return true;
@@ -553,6 +555,7 @@ namespace ZenneNor.Public.Ajax
 
             // set method
             webRequest.Method = "GET";
+            webRequest.SendChunked = false;
 
             if (System.Diagnostics.TraceLevel.Verbose == Logger.LogLevel)
             {
