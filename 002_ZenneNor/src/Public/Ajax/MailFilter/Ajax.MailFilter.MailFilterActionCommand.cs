@@ -141,6 +141,7 @@ namespace ZenneNor.Public.Ajax.MailFilter
                 case MailFilterActionCommand.DISCARD:
                 case MailFilterActionCommand.STOP:
                 case MailFilterActionCommand.REJECT:
+                case MailFilterActionCommand.ADDFLAGS:
                     return true;
                 case MailFilterActionCommand.REDIRECT:
                     if (String.IsNullOrEmpty(To))
