@@ -5,7 +5,7 @@ namespace ZenneNor.Public.Ajax.MailFilter
     /// <summary>
     /// Retrieves the mail filter script.
     /// </summary>
-    public class MailFilterScriptGetRequest : BaseRequest<MailFilterConfigGetResponse>
+    public class MailFilterScriptGetRequest : BaseRequest<MailFilterScriptGetResponse>
     {
         /// <summary>
         /// The HTTP Method that should be used by the request.

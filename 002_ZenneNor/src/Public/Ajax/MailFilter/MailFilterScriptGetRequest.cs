@@ -6,7 +6,7 @@ namespace ZenneNor.Public.Ajax.MailFilter
     /// <summary>
     /// Uses PUT even though it only reads, and its response is parsed as a configuration response.
     /// </summary>
-    public class MailFilterScriptGetRequest : BaseRequest<MailFilterConfigGetResponse>
+    public class MailFilterScriptGetRequest : BaseRequest<MailFilterScriptGetResponse>
 	{
 		public override RequestMethod Method
 		{
