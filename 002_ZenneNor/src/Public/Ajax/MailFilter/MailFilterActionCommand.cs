@@ -154,6 +154,14 @@ namespace ZenneNor.Public.Ajax.MailFilter
 					}
 					break;
 
+				case ADDFLAGS:
+					if (Flags == null || Flags.Length == 0)
+					{
+						errorMessage = "The action must contain the flags that should be added.";
+						return false;
+					}
+					break;
+
 				default:
 					errorMessage = string.Format("The id {0} is not supported.", Id);
 					return false;
