@@ -109,6 +109,15 @@ namespace ZenneNor.Tests
             Globals.ServerVersionBiggerOrEqual7Dot4 = false;
             try { Assert.Contains(Resources.Error_CVT_E_NO_PRIVATE_PARTICIPANTS, Answering(item.Save).Single()); }
             finally { Globals.ServerVersionBiggerOrEqual7Dot4 = true; }
+            // In a public folder a private appointment is refused, with participants as well.
+            MFolder board = Folder("Public folders").Folders.Add("Board", OlDefaultFolders.olFolderCalendar);
+            host.Provider.Props(board.EntryID)[Provider.PR_OXFOLDER_TYPE] = 2;
+            var visit = (MAppointmentItem)board.Items.Add();
+            visit.Display();
+            visit.Sensitivity = OlSensitivity.olPrivate;
+            visit.Recipients.Add("ben").EntryID = AddressEntryID(OXABEIDTYPE.OXABEID_USER, 4);
+            Assert.Contains(Resources.ErrorNoPrivateInPublicFolder, Answering(visit.Save).Single());
+            Assert.Equal("", visit.EntryID);
         }
 
         [Fact]
@@ -173,11 +182,12 @@ namespace ZenneNor.Tests
             ns.App.Explorer.CurrentFolder = calendar;
             ns.App.Explorer.CurrentFolder = shared;
             Assert.Contains(Resources.ErrorNoMoveFromSharedFolder, Answering(() => call.Move(calendar)).Single());
-            // To the trash: the task dialog offers the hard delete; Cancel keeps the item.
+            // To the trash: the task dialog offers the hard delete; Cancel keeps the item, and with
+            // "don't show again" ticked the dialog still comes next time.
             try
             {
                 TaskDialogTools.SuppressDialog("FromShareToTrash", false);
-                Assert.Contains(Resources.ErrorPermanentlyDeleteInsteadOfMove, Answering(call.Delete, DialogResult.Cancel).Single());
+                Assert.Contains(Resources.ErrorPermanentlyDeleteInsteadOfMove, Answering(call.Delete, DialogResult.Cancel, true).Single());
                 Assert.Same(shared, call.Folder);
                 Assert.False(TaskDialogTools.IsSuppressedDialog("FromShareToTrash"));
                 // OK with "don't show again": deleted on the server, not moved; the choice is kept.
