@@ -151,7 +151,7 @@ namespace ZenneNor.Tests
                 Get<TextBox>(form, "tbOldPW").Text = "wrong";
                 Get<TextBox>(form, "tbNewPW").Text = "N3w-Secret!9";
                 Get<TextBox>(form, "tbConfirmPW").Text = "N3w-Secret!9";
-                Assert.False(string.IsNullOrEmpty(Get<MiveFen>(form, "pbPW").PasswordStrength));
+                Assert.False(string.IsNullOrEmpty(Get<PasswordStrengthBar>(form, "pbPW").PasswordStrength));
                 Click(form, "buttonOK");
                 Assert.True(form.Visible);
                 Get<TextBox>(form, "tbOldPW").Text = "secret";

@@ -14,7 +14,7 @@ namespace ZenneNor.Forms
 		#region Private Fields
 
 		private System.ComponentModel.IContainer components = null;
-		private MiveFen pbPW;
+		private PasswordStrengthBar pbPW;
 		private System.Windows.Forms.Label lblPWStrength;
 		private System.Windows.Forms.Label lblConfirmPW;
 		private System.Windows.Forms.Label lblNewPW;
@@ -262,7 +262,7 @@ namespace ZenneNor.Forms
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PasswordChangeDialog));
-			this.pbPW = new MiveFen();
+			this.pbPW = new PasswordStrengthBar();
 			this.lblPWStrength = new System.Windows.Forms.Label();
 			this.lblConfirmPW = new System.Windows.Forms.Label();
 			this.lblNewPW = new System.Windows.Forms.Label();

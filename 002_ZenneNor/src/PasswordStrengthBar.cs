@@ -7,10 +7,10 @@ namespace ZenneNor
     /// <summary>
     /// Progress bar that paints its own fill and centres the PasswordStrength text over it.
     /// </summary>
-    public class MiveFen : ProgressBar
+    public class PasswordStrengthBar : ProgressBar
     {
         public String PasswordStrength;
-        public MiveFen() : base()
+        public PasswordStrengthBar() : base()
         {
             // With UserPaint set, OnPaint below draws the whole control, including the background
             // bar and the fill.
