@@ -197,7 +197,7 @@ namespace UpdateSELRITIX
         private void bwCloseOutlook_DoWork(object sender, DoWorkEventArgs e)
         {
             Logger.Info("Start closing Outlook...");
-            e.Result = JalleMex.CloseOutlook(Properties.Resources.WARNING_OUTLOOK_STILL_OPEN, info.ProductName);
+            e.Result = OutlookTools.CloseOutlook(Properties.Resources.WARNING_OUTLOOK_STILL_OPEN, info.ProductName);
         }
 
         private void bwCloseOutlook_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -286,8 +286,8 @@ namespace UpdateSELRITIX
             }
             else
             {
-                Logger.Error("Installation failed with error code {0}: {1}", Convert.ToInt32(e.Result), JalleMex.GetSystemMessage(Convert.ToInt32(e.Result)));
-                this.labelStatus.Text = string.Format(Properties.Resources.ERROR_INSTALLING_MSI + "{2}" + Properties.Resources.ERROR_FURTHER_DETAILS, "\r\n", JalleMex.GetSystemMessage(Convert.ToInt32(e.Result)), "\r\n");
+                Logger.Error("Installation failed with error code {0}: {1}", Convert.ToInt32(e.Result), OutlookTools.GetSystemMessage(Convert.ToInt32(e.Result)));
+                this.labelStatus.Text = string.Format(Properties.Resources.ERROR_INSTALLING_MSI + "{2}" + Properties.Resources.ERROR_FURTHER_DETAILS, "\r\n", OutlookTools.GetSystemMessage(Convert.ToInt32(e.Result)), "\r\n");
 
                 this.linkLabelUpdateLog.Visible = this.linkLabelMSILog.Visible = true;
                 this.buttonCancel.Visible = false;
@@ -308,7 +308,7 @@ namespace UpdateSELRITIX
                     break;
 
                 case UpdateStage.ClosingOutlook:
-                    JalleMex.stopClosingOutlook = true;
+                    OutlookTools.stopClosingOutlook = true;
                     break;
             }
         }
@@ -434,7 +434,7 @@ namespace UpdateSELRITIX
         private void buttonOK_Click(object sender, EventArgs e)
         {
             if (this.checkBoxRestart.Checked && this.checkBoxRestart.Visible)
-                JalleMex.StartOutlook(this.info.ProfileName);
+                OutlookTools.StartOutlook(this.info.ProfileName);
 
             Application.Exit();
         }

@@ -10,7 +10,7 @@ using System.Text;
 
 namespace MeldaTo.OX
 {
-    public static class JalleMex
+    public static class OutlookTools
     {
         public static bool stopClosingOutlook = false;
 
@@ -92,7 +92,7 @@ namespace MeldaTo.OX
                 DateTime now = DateTime.Now;
                 while (!p.HasExited)
                 {
-                    if (JalleMex.stopClosingOutlook)
+                    if (OutlookTools.stopClosingOutlook)
                         return false;
 
                     TimeSpan diff = DateTime.Now - now;
