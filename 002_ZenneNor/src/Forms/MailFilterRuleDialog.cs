@@ -139,8 +139,8 @@ namespace ZenneNor.Forms
                     // InsertCurrentDateTest only maps le, is and ge.
                     if ("currentdate" == cap.Test) // currentDate
                     {
-                        // workaround for bug #19973: remove the "matches" and "contains" comparisons for current date tests
-                        comps = WorkAroundBug19973(comps);
+                        // remove the "matches" and "contains" comparisons for current date tests
+                        comps = RemoveMatchesAndContains(comps);
                     }
                     switch (cap.Test)
                     {
@@ -281,7 +281,7 @@ namespace ZenneNor.Forms
         /// Removes the "matches" and "contains" labels from a comparison list. Null input gives
         /// null.
         /// </summary>
-        private static string[] WorkAroundBug19973(string[] comparisons)
+        private static string[] RemoveMatchesAndContains(string[] comparisons)
         {
             if (comparisons != null)
             {

@@ -225,7 +225,7 @@ namespace ZenneNor.Forms
                     getSubscriptionFolderByIDRequest = new FolderGetRequest(item.Key, "0", "1");
                     subscriptionFolderResponse = getSubscriptionFolderByIDRequest.GetResponse();
                     updateSubscriptionFolderRequest = new FolderUpdateRequest(new Folder() { Id = item.Key, Subscribed = item.Value.ActualState }, subscriptionFolderResponse.Timestamp);
-                    // fix for bug 23586: clipboard and history have IMAP-2018 error code
+                    // clipboard and history have IMAP-2018 error code
                     try
                     {
                         updateSubscriptionFolderRequest.GetResponse();

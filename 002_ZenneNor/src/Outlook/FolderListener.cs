@@ -221,7 +221,7 @@ namespace ZenneNor.Outlook
                 // dereferencing it.
                 Logger.Verbose("{0}: folderEventProvider_BeforeFolderMove('{1}')", this, MoveTo != null ? MoveTo.FullFolderPath : "");
 
-                // only CheckX the folders we are interested in:
+                // only Check the folders we are interested in:
                 if (!Utils.IsSyncable(FolderEntryID))
                 {
                     Logger.Verbose("Folder not synchronizable, skipping checks.");
@@ -257,7 +257,7 @@ namespace ZenneNor.Outlook
                         throw new ApplicationException("unable to get target folder");
                     }
 
-                    #region --- CheckX public folders can be moved into trash folder ---
+                    #region --- Check public folders can be moved into trash folder ---
                     // A public folder may move within public space or into trash. Any other target
                     // blocks the move. When the target is trash, this branch still matches, so the
                     // private and mail checks below are skipped.
@@ -273,7 +273,7 @@ namespace ZenneNor.Outlook
                     }
                     #endregion
 
-                    #region --- CheckX private folders can not be moved to non private folder ---
+                    #region --- Check private folders can not be moved to non private folder ---
                     else if (isPrivateFolder && (FolderType.Public == folder.Type || FolderType.Shared == folder.Type || folder.IsPublicFolders || folder.IsSharedFolders))
                     {
                         Logger.Error("{0}: Detected move of private folder to a non-private folder, cancelling item move event.", this);
@@ -283,7 +283,7 @@ namespace ZenneNor.Outlook
                     }
                     #endregion
 
-                    #region --- CheckX mail folders can not be moved to outside the private destination ---
+                    #region --- Check mail folders can not be moved to outside the private destination ---
                     else if (isMailFolder && (FolderType.Public == folder.Type || folder.IsPublicFolders))
                     {
                         Logger.Error("{0}: Detected move of mail folder to a public folder, cancelling item move event.", this);
@@ -322,14 +322,14 @@ namespace ZenneNor.Outlook
 
                 Logger.Verbose("{0}: folderEventProvider_BeforeItemMove('{1}')", this, itemTitle);
 
-                // only CheckX the folders we are interested in:
+                // only Check the folders we are interested in:
                 if (!Utils.IsSyncable(FolderEntryID))
                 {
                     Logger.Verbose("Folder not synchronizable, skipping checks.");
                     return;
                 }
 
-                #region --- CheckX items moved from shared folder to trash ---
+                #region --- Check items moved from shared folder to trash ---
                 // Any move out of a shared folder to a different folder is handled here: to trash
                 // the user may hard-delete, and anywhere else it is refused.
                 if (IsMoveFromSharedFolder(Item, MoveTo))
@@ -402,7 +402,7 @@ namespace ZenneNor.Outlook
                 }
                 #endregion
 
-                #region --- CheckX items moved from public folder to trash ---
+                #region --- Check items moved from public folder to trash ---
                 else if (IsMoveFromPublicFolder(Item, MoveTo))
                 {
                     if (IsMoveToTrash(Item, MoveTo))
@@ -437,7 +437,7 @@ namespace ZenneNor.Outlook
                 }
                 #endregion
 
-                #region --- CheckX recurring appointments moved to trash ---
+                #region --- Check recurring appointments moved to trash ---
                 else if (IsMoveOfRecurringAppointment(Item, MoveTo))
                 {
                     if (IsMoveToTrash(Item, MoveTo))
@@ -469,7 +469,7 @@ namespace ZenneNor.Outlook
                 }
                 #endregion
 
-                #region --- CheckX move of appointments with resources to trash (#7262) ---
+                #region --- Check move of appointments with resources to trash ---
                 else if (IsMoveOfAppointmentWithResource(Item, MoveTo) && IsMoveToTrash(Item, MoveTo))
                 {
                     Logger.Error("{0}: Detected move of appointment with resources to trash, cancelling item move event.", this);

@@ -127,7 +127,6 @@ namespace ZenneNor.Outlook
             }
         }
 
-        // OXO-1402: see helper method
         private bool IsRegeneratingRecurrence()
         {
             bool retVal = false;

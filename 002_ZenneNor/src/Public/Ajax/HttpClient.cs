@@ -366,14 +366,14 @@ namespace ZenneNor.Public.Ajax
         }
 
         /// <summary>
-        /// Fix for .NET bug #541197.
+        /// Works around a .NET bug.
         /// This issue (see MS Connect Feedback) is that adding cookies to the CookieContainer header exposed in the API that have 
         /// domains whose canonical record-type is prefixed with a '.' will fail silently before added to the CookieContainer 
         /// and will appear not to exist. This is demonstrated in MS sample code. The fix which corrects this bug is a private 
         /// method in the .NET. We cannot call that method directly so wordaround ia based on inspecting the internals of the 
         /// CookieContainer instance sent to the call below.
         /// </summary>
-        private void WorkAroundDotNetIssue541197()
+        private void FixCookieDomainTable()
         {
             // With no cookies there is nothing to fix, which skips the reflection cost.
             if (null != this.cookieContainer && 0 < this.cookieContainer.Count)
@@ -630,7 +630,7 @@ namespace ZenneNor.Public.Ajax
             webRequest.UserAgent = "ZenneNor .NET HTTP Client";
             // The domain table fix must run before the container is attached, so this request
             // sends the fixed cookies.
-            this.WorkAroundDotNetIssue541197();
+            this.FixCookieDomainTable();
             webRequest.CookieContainer = this.cookieContainer;
             webRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             // The credentials of the logged-on Windows user are sent when the server or proxy asks
@@ -846,7 +846,7 @@ namespace ZenneNor.Public.Ajax
             long byteLength = 0;
             // ContentLength is set up front, so fewer bytes written than data.Length makes the
             // request fail.
-            webRequest.ContentLength = data.Length; // BUG#20451
+            webRequest.ContentLength = data.Length;
             webRequest.ContentType = "application/octet-stream;";
 
             // write data
