@@ -252,9 +252,8 @@ namespace ZenneNor.Outlook
                     {
                         try
                         {
-                            // 3 == Shared Folder
-                            int folderType = (int)Interop.MAPI.GetPropertyLong(folder, Interop.MAPI.PR_OXFOLDER_TYPE);
-                            if (3 == folderType)
+                            Public.Ajax.Folders.FolderType folderType = (Public.Ajax.Folders.FolderType)Interop.MAPI.GetPropertyLong(folder, Interop.MAPI.PR_OXFOLDER_TYPE);
+                            if (Public.Ajax.Folders.FolderType.Shared == folderType)
                             {
                                 rc = true;
                             }
@@ -292,9 +291,8 @@ namespace ZenneNor.Outlook
                     {
                         try
                         {
-                            // 2 == Public Folder
-                            int folderType = (int)Interop.MAPI.GetPropertyLong(folder, Interop.MAPI.PR_OXFOLDER_TYPE);
-                            if (2 == folderType)
+                            Public.Ajax.Folders.FolderType folderType = (Public.Ajax.Folders.FolderType)Interop.MAPI.GetPropertyLong(folder, Interop.MAPI.PR_OXFOLDER_TYPE);
+                            if (Public.Ajax.Folders.FolderType.Public == folderType)
                             {
                                 rc = true;
                             }
