@@ -854,7 +854,7 @@ namespace ZenneNor
 			try
 			{
 				Forms.SelectUsersDialog dialog = new ZenneNor.Forms.SelectUsersDialog();
-				if (DialogResult.OK == dialog.ShowDialog ((IWin32Window) this))
+				if (DialogResult.OK == dialog.ShowDialog (this))
 				{
 					List<Forms.UserListViewItem> selectedUsers = dialog.SelectedItems;
 					if (null != selectedUsers && 0 < selectedUsers.Count)

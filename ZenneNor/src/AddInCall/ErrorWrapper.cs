@@ -167,7 +167,7 @@ namespace ZenneNor.AddInCall {
                 if (!hasNoResolutions.HasValue) {
                     // Computed once and cached in the nullable field. A missing Error counts as
                     // false rather than throwing.
-                    hasNoResolutions = null != Error && (uint) MAPI.SVC_NO_ADD_FROM_OUTLOOK == Error.Code;
+                    hasNoResolutions = null != Error && MAPI.SVC_NO_ADD_FROM_OUTLOOK == Error.Code;
                 }
                 
                 return hasNoResolutions.Value;
@@ -220,9 +220,9 @@ namespace ZenneNor.AddInCall {
             } 
 
             // no private calendar
-            if (((uint)MAPI.CVT_E_NO_PRIVATE_PARTICIPANTS) == Error.Code ) {
+            if (MAPI.CVT_E_NO_PRIVATE_PARTICIPANTS == Error.Code ) {
                 errorDetails.AppendLine(ZenneNor.Properties.Resources.Error_CVT_E_NO_PRIVATE_PARTICIPANTS_Description);
-            } else if ((((uint)MAPI.SVC_NO_ADD_FROM_OUTLOOK)) == error.Code) {
+            } else if (MAPI.SVC_NO_ADD_FROM_OUTLOOK == error.Code) {
                 errorDetails.AppendLine(ZenneNor.Properties.Resources.Error_SVC_NO_ADD_FROM_OUTLOOK);
             }
 
@@ -257,7 +257,7 @@ namespace ZenneNor.AddInCall {
                 } catch ( Exception ex ) {
                     Tools.LogException( ex, "Error getting http status" );
                 }
-                } else if (( (uint)MAPI.SVC_NO_ADD_FROM_OUTLOOK) == error.Code) {
+                } else if (MAPI.SVC_NO_ADD_FROM_OUTLOOK == error.Code) {
                         message = String.Format("{0} ({1})", ZenneNor.Properties.Resources.ErrorAddingService, error.CodeHex);
                 }
             }

@@ -409,7 +409,7 @@ namespace ZenneNor.AddInUI
 
 		public static IAddInUI CreateUI(Version outlookVersion)
 		{
-			if(((Version)null) != outlookVersion)
+			if(null != outlookVersion)
 			{
 				if(14 <= outlookVersion.Major)
 				{

@@ -94,7 +94,7 @@ namespace ZenneNor.AddInUI
         {
             // The rule's Action flags must all be among the flags the call offers. An Action of 0
             // therefore matches every call.
-            return Action == ( Action & (ERRORACTION)call.Actions );
+            return Action == ( Action & call.Actions );
         }
 
         private bool MatchesCode( ErrorDialogCall call )

@@ -253,7 +253,7 @@ namespace ZenneNor.AddInUI
                 OXSimpleFolder folder = Utils.GetSimpleFolder(parent.EntryID);
 
                 string description =
-                    String.Format(Resources.ErrorMovingItem, (appItem as Outlook.AppointmentItem).Subject) + Environment.NewLine +
+                    String.Format(Resources.ErrorMovingItem, appItem.Subject) + Environment.NewLine +
                     Environment.NewLine +
                     Resources.Error_CVT_E_NO_PRIVATE_PARTICIPANTS + Environment.NewLine +
                     Environment.NewLine +

@@ -1690,7 +1690,7 @@ namespace ZenneNor.Forms
                     // Only printable ASCII from 33 '!' to 126 '~' is allowed, which also rules out
                     // spaces and non-ASCII letters. The listed specials are rejected on top of
                     // that. An empty tag passes this check.
-                    int intVal = (int)ch;
+                    int intVal = ch;
                     if ((33 > intVal || 126 < intVal) || // do not allow control characters, 33 is '!' and 126 is '~'
                         ('"' == ch || '%' == ch || '(' == ch || ')' == ch || '*' == ch ||
                          '\\' == ch || ']' == ch || '{' == ch))

@@ -339,17 +339,17 @@ namespace ZenneNor.Forms
                 // Setting NumericUpDown.Value outside Minimum and Maximum (10 to 500) throws. An
                 // out of range stored value falls back to 50 instead.
                 if (
-                    (decimal)this.providerSettings.SyncMsgMax >= numericUpDownSyncMsgMax.Minimum &&
-                    (decimal)this.providerSettings.SyncMsgMax <= numericUpDownSyncMsgMax.Maximum
+                    this.providerSettings.SyncMsgMax >= numericUpDownSyncMsgMax.Minimum &&
+                    this.providerSettings.SyncMsgMax <= numericUpDownSyncMsgMax.Maximum
                     )
                 {
-                    numericUpDownSyncMsgMax.Value = (decimal)this.providerSettings.SyncMsgMax;
+                    numericUpDownSyncMsgMax.Value = this.providerSettings.SyncMsgMax;
                 }
                 else
                 {
                     Logger.Warning("Invalid value '{0}' for 'SyncMsgMax', falling back to '50'.", this.providerSettings.SyncMsgMax);
 
-                    numericUpDownSyncMsgMax.Value = (int)50;
+                    numericUpDownSyncMsgMax.Value = 50;
                 }
             }
             catch (Exception exp)
@@ -428,7 +428,7 @@ namespace ZenneNor.Forms
                     {
                         // Appends the index to each name, so the first entry reads "Name (0)". The
                         // index is the number stored as the provider level.
-                        logLevels[i] = string.Format("{0} ({1})", logLevels[i], (int)i);
+                        logLevels[i] = string.Format("{0} ({1})", logLevels[i], i);
                     }
 
                     this.comboBoxLogLevel.Items.AddRange(logLevels);
@@ -455,7 +455,7 @@ namespace ZenneNor.Forms
                     {
                         Configuration.Settings.PollingInterval = 300000;
                     }
-                    else if ((decimal)Configuration.Settings.PollingInterval > this.numericUpDownPollingInterval.Maximum * 1000 * 60)
+                    else if (Configuration.Settings.PollingInterval > this.numericUpDownPollingInterval.Maximum * 1000 * 60)
                     {
                         Configuration.Settings.PollingInterval = (int)this.numericUpDownPollingInterval.Maximum * 1000 * 60; 
                     }

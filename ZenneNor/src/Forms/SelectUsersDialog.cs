@@ -207,7 +207,7 @@ namespace ZenneNor.Forms
     {
       // Column order is name, then address, matching the two column headers.
       ListViewItem listViewItem = new ListViewItem(new string[]{addressEntry.Name, addressEntry.Address});
-      listViewItem.Tag = (object) addressEntry;
+      listViewItem.Tag = addressEntry;
       if (addressEntry.DisplayType == OlDisplayType.olUser)
         listViewItem.ImageIndex = 0;
       else if (OlDisplayType.olDistList == addressEntry.DisplayType)

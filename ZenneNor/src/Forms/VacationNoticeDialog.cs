@@ -45,14 +45,14 @@ namespace ZenneNor.Forms
             {
                 if (!VacationNoticeDialog._supportFromTill.HasValue)
                 {
-                    MailFilterConfig mailFilterConfig = (MailFilterConfig) null;
+                    MailFilterConfig mailFilterConfig = null;
                     try
                     {
                         mailFilterConfig = HttpAPI.GetMailFilterConfig();
                     }
                     catch (OXException ex)
                     {
-                        Tools.LogException((Exception) ex, "Unable to retrieve mail filter config.");
+                        Tools.LogException(ex, "Unable to retrieve mail filter config.");
                     }
                     // The capability is only trusted when the config lists its tests. Without that
                     // list the cache is left unset rather than set to false.
@@ -63,7 +63,7 @@ namespace ZenneNor.Forms
                         {
                             if ("currentdate" == test.Test)
                             {
-                                Logger.Verbose("Detected {0} capability, mail server supports from/till.", (object) "currentdate");
+                                Logger.Verbose("Detected {0} capability, mail server supports from/till.", "currentdate");
                                 VacationNoticeDialog._supportFromTill = new bool?(true);
                                 break;
                             }
@@ -125,7 +125,7 @@ namespace ZenneNor.Forms
          (long) Tools.DateTimeToJsonDate(DateTime.Now.AddDays(7.0).ToUniversalTime().Date)
         },
         Comparison = "le"
-       } } : (MailFilterTest[]) null
+       } } : null
                 }
             };
         }
@@ -137,15 +137,15 @@ namespace ZenneNor.Forms
 
         private void LoadVacationNotice()
         {
-            string[] eMailAddresses = (string[])null;
+            string[] eMailAddresses = null;
             eMailAddresses = HttpAPI.GetEMailAddresses();
             if (eMailAddresses == null || 1 > eMailAddresses.Length)
                 throw new ApplicationException("No e-mail addresses received from server.");
 
             checkedListBoxEMailAddresses.Items.Clear();
-            checkedListBoxEMailAddresses.Items.AddRange((object[])eMailAddresses);
+            checkedListBoxEMailAddresses.Items.AddRange(eMailAddresses);
 
-            vacationNotice = (MailFilterRule)null;
+            vacationNotice = null;
             MailFilterRule[] mailFilterRules = HttpAPI.GetMailFilterRules("vacation");
             if (mailFilterRules != null && 0 < mailFilterRules.Length)
                 vacationNotice = mailFilterRules[0];
@@ -185,7 +185,7 @@ namespace ZenneNor.Forms
             {
                 textBoxSubject.Text = vacationNotice.ActionCmds[0].Subject;
                 textBoxText.Text = vacationNotice.ActionCmds[0].Text;
-                numericUpDownNumberOfDays.Value = (Decimal)vacationNotice.ActionCmds[0].Days;
+                numericUpDownNumberOfDays.Value = vacationNotice.ActionCmds[0].Days;
 
                 // Only list entries that equal a saved address exactly are checked. Save rebuilds
                 // the address list from the checked items, so a saved address that the server no

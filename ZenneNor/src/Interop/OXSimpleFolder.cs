@@ -43,7 +43,7 @@ namespace ZenneNor.Interop {
                 // The wrapper is created once and cached; the constructor throws if the parent
                 // does not expose IOXSync.
                 if (parentFolder == null && Parent != null) {
-                    parentFolder = new OXSimpleFolder(Parent as SYTENOR.IOXSimpleFolder);
+                    parentFolder = new OXSimpleFolder(Parent);
                 }
                 return parentFolder;
             }
@@ -490,19 +490,19 @@ namespace ZenneNor.Interop {
             // The same null-instead-of-this rule applies to every log call here; if the
             // PR_DISPLAY_NAME check is dropped from any of them, the first DisplayName read never
             // terminates.
-            Logger.Verbose("{0}: About to get MAPI property '0x{1}'...", MAPI.PR_DISPLAY_NAME == propTag ? (OXSimpleFolder)null : this, propTag.ToString("x8"));
+            Logger.Verbose("{0}: About to get MAPI property '0x{1}'...", MAPI.PR_DISPLAY_NAME == propTag ? null : this, propTag.ToString("x8"));
             try {
                 folder.GetStringProp(propTag, out value);
-                Logger.Verbose("{0}: MAPI property '0x{1}' read out successfully, value is '{2}'.", MAPI.PR_DISPLAY_NAME == propTag ? (OXSimpleFolder)null : this, propTag.ToString("x8"), value);
+                Logger.Verbose("{0}: MAPI property '0x{1}' read out successfully, value is '{2}'.", MAPI.PR_DISPLAY_NAME == propTag ? null : this, propTag.ToString("x8"), value);
             } catch (COMException e) {
                 // ignore property not found
                 if ((null != e) && (MAPI_E_NOT_FOUND == e.ErrorCode)) {
-                    Logger.Verbose("{0}: MAPI property '0x{1}' not found.", MAPI.PR_DISPLAY_NAME == propTag ? (OXSimpleFolder)null : this, propTag.ToString("x8"));
+                    Logger.Verbose("{0}: MAPI property '0x{1}' not found.", MAPI.PR_DISPLAY_NAME == propTag ? null : this, propTag.ToString("x8"));
                     return null;
                 }
                 throw;
             } catch (Exception e) {
-                Tools.LogException(e, string.Format("{0}: Error getting MAPI property '0x{1}'", MAPI.PR_DISPLAY_NAME == propTag ? (OXSimpleFolder)null : this, propTag.ToString("x8")));
+                Tools.LogException(e, string.Format("{0}: Error getting MAPI property '0x{1}'", MAPI.PR_DISPLAY_NAME == propTag ? null : this, propTag.ToString("x8")));
             }
             return value;
         }

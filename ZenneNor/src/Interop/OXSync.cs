@@ -124,13 +124,13 @@ namespace ZenneNor.Interop {
 		}
 		public IOXSimpleFolder GetSimpleFolder(string entryID) {
 			IOXSimpleFolder simpleFolder = null;
-			oxSync.OpenSimpleFolder(entryID, (uint)MAPI.MAPI_MODIFY, out simpleFolder);
+			oxSync.OpenSimpleFolder(entryID, MAPI.MAPI_MODIFY, out simpleFolder);
 			return simpleFolder;
 		}
 
 		public IOXSimpleMessage GetSimpleMessage(string entryID) {
 			IOXSimpleMessage message = null;
-			oxSync.OpenSimpleMessage(entryID, (uint)MAPI.MAPI_MODIFY, out message);
+			oxSync.OpenSimpleMessage(entryID, MAPI.MAPI_MODIFY, out message);
 			return message;
 		}
 

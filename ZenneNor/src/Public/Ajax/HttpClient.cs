@@ -80,7 +80,7 @@ namespace ZenneNor.Public.Ajax
                 {
                     try
                     {
-                        Logger.Verbose("Trying to determine HTTP version for '{0}'...", (object)this.settings.ServerURL);
+                        Logger.Verbose("Trying to determine HTTP version for '{0}'...", this.settings.ServerURL);
 
                         // This probe request gets none of the proxy, cookie or timeout defaults
                         // that ApplyDefaults sets.
@@ -94,7 +94,7 @@ namespace ZenneNor.Public.Ajax
                             this._protocolVersion = tempResponse.ProtocolVersion;
                             tempResponse.Close();
 
-                            Logger.Info("Got HTTP version {0}.", (object)this._protocolVersion);
+                            Logger.Info("Got HTTP version {0}.", this._protocolVersion);
                         }
                     }
                     catch (Exception ex)
@@ -315,7 +315,7 @@ namespace ZenneNor.Public.Ajax
             {
                 // This callback is process-wide, so bypass is limited to requests to the
                 // configured server.
-                Logger.Warning("Bypassing invalid server certificate: '{0}'.", (object)policyErrors);
+                Logger.Warning("Bypassing invalid server certificate: '{0}'.", policyErrors);
                 // Returning true lets the TLS handshake go on despite the reported policy errors.
                 return true;
             }
@@ -442,7 +442,7 @@ namespace ZenneNor.Public.Ajax
                 // The check keeps large bodies from being formatted when verbose logging is off.
                 if (System.Diagnostics.TraceLevel.Verbose == Logger.LogLevel)
                 {
-                    Logger.Verbose("<   Content: {0}", (object)responseString);
+                    Logger.Verbose("<   Content: {0}", responseString);
                 }
 
                 // return

@@ -59,7 +59,7 @@ namespace Microsoft.Office.Interop.Outlook
                     Int32 nCount = this.m_aEventSinkHelpers.Count;
                     for (Int32 i = 0; i < nCount; i++)
                     {
-                        ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                        ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                         // Each sink is unadvised with the cookie it got from Advise.
                         this.m_ConnectionPoint.Unadvise(pSink.m_dwCookie);
                     }
@@ -134,7 +134,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             // Delegate.Equals compares target and method, and the whole invocation
                             // list for multicast delegates. A new delegate built from the same
                             // object and method therefore still finds the sink. A value that
@@ -209,7 +209,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_AttachmentReadDelegate != null) && (pSink.m_AttachmentReadDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -264,7 +264,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_BeforeAttachmentSaveDelegate != null) && (pSink.m_BeforeAttachmentSaveDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -319,7 +319,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_BeforeCheckNamesDelegate != null) && (pSink.m_BeforeCheckNamesDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -374,7 +374,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_BeforeDeleteDelegate != null) && (pSink.m_BeforeDeleteDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -429,7 +429,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_CloseDelegate != null) && (pSink.m_CloseDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -484,7 +484,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_CustomActionDelegate != null) && (pSink.m_CustomActionDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -539,7 +539,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_CustomPropertyChangeDelegate != null) && (pSink.m_CustomPropertyChangeDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -594,7 +594,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_ForwardDelegate != null) && (pSink.m_ForwardDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -649,7 +649,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_OpenDelegate != null) && (pSink.m_OpenDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -704,7 +704,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_PropertyChangeDelegate != null) && (pSink.m_PropertyChangeDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -759,7 +759,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_ReadDelegate != null) && (pSink.m_ReadDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -814,7 +814,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_ReplyDelegate != null) && (pSink.m_ReplyDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -869,7 +869,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_ReplyAllDelegate != null) && (pSink.m_ReplyAllDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -924,7 +924,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_SendDelegate != null) && (pSink.m_SendDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
@@ -979,7 +979,7 @@ namespace Microsoft.Office.Interop.Outlook
                         Int32 nCount = this.m_aEventSinkHelpers.Count;
                         for (Int32 i = 0; i < nCount; i++)
                         {
-                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i] as ItemEvents_10_SinkHelperEx;
+                            ItemEvents_10_SinkHelperEx pSink = this.m_aEventSinkHelpers[i];
                             if ((pSink.m_WriteDelegate != null) && (pSink.m_WriteDelegate.Equals(value)))
                             {
                                 this.m_aEventSinkHelpers.RemoveAt(i);
