@@ -359,7 +359,7 @@ namespace ZenneNor.Forms
         /// Runs on a worker thread and rebuilds the tree and the subscription dictionary for the
         /// given account.
         /// </summary>
-        private void doIt(object mailAccountID)
+        private void LoadSubscriptions(object mailAccountID)
         {
             lock (fetchLock)
             {
@@ -375,7 +375,7 @@ namespace ZenneNor.Forms
         {
             //Se seleccionó la Account así que volvemos a llenar el treeView
             //El filtro de cuentas de correo solo aplica para las carpetas de correo
-            ParameterizedThreadStart threadStart = new ParameterizedThreadStart(doIt);
+            ParameterizedThreadStart threadStart = new ParameterizedThreadStart(LoadSubscriptions);
             Thread thread = new Thread(threadStart);
             object mailAccountID = ((OXMailAccountComboBoxItem)comboBoxAccount.SelectedItem).Value;
             latestMailAccountID = mailAccountID;
