@@ -325,8 +325,8 @@ namespace ZenneNor.SupportTool
             {
                 try
                 {
-                    // The entries here are full paths, and the whole path is decoded and matched.
-                    decodedFileName = DecodeCacheFileName(file);
+                    // The entries here are full paths; only the file name is decoded and matched.
+                    decodedFileName = DecodeCacheFileName(Path.GetFileName(file));
                     if (decodedFileName.Contains(serverURL) && decodedFileName.Contains(userName))
                     {
                         Logger.Verbose("Found matching cache file: '{0}' / '{1}", file, decodedFileName);

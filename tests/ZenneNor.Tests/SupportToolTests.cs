@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using ProfMan;
 using Xunit;
@@ -49,6 +51,22 @@ namespace ZenneNor.Tests
                 Assert.Equal(new object[] { Url, "sue", "secret", true }, new object[] { recreated.ServerURL, recreated.Username, recreated.Password, recreated.ServerWins });
             }
             finally { ProfManLoader.new_Profiles().Delete("SupportRecreate"); }
+        }
+
+        [Fact]
+        public void CacheFilesMatchByTheirOwnNameNotByTheirFolder()
+        {
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "OXSTORE2");
+            string file = Path.Combine(folder, "@@srv@@bob.ost");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(file, "");
+            try
+            {
+                Assert.Equal(new[] { file }, ProfileHelper.GetExistingCacheFiles("srv", "bob"));
+                // The folder's own name is no user of the file.
+                Assert.Empty(ProfileHelper.GetExistingCacheFiles("srv", "OXSTORE2"));
+            }
+            finally { File.Delete(file); }
         }
     }
 }

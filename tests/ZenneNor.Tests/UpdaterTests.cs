@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -45,6 +46,23 @@ namespace ZenneNor.Tests
             File.AppendAllText(file, "changed");
             Assert.False((bool)matchesMD5.Invoke(null, new object[] { file, md5 }));
             File.Delete(file);
+        }
+
+        [Fact]
+        public void AnInstallThatFailedOrWasAbortedIsNotReportedAsSuccessful()
+        {
+            using (var form = new UpdateSELRITIX.FormMain())
+            {
+                MethodInfo completed = typeof(UpdateSELRITIX.FormMain).GetMethod("bwInstallMSI_RunWorkerCompleted", BindingFlags.NonPublic | BindingFlags.Instance);
+                var status = (System.Windows.Forms.Label)typeof(UpdateSELRITIX.FormMain).GetField("labelStatus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                completed.Invoke(form, new object[] { null, new RunWorkerCompletedEventArgs(0, null, false) });
+                string success = status.Text;
+                completed.Invoke(form, new object[] { null, new RunWorkerCompletedEventArgs(null, null, false) });
+                Assert.NotEqual(success, status.Text);
+                // msiexec could not be started.
+                completed.Invoke(form, new object[] { null, new RunWorkerCompletedEventArgs(null, new Win32Exception(2), false) });
+                Assert.Contains(MeldaTo.OX.OutlookTools.GetSystemMessage(2), status.Text);
+            }
         }
     }
 }

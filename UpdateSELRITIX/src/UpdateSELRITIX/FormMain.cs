@@ -275,7 +275,11 @@ namespace UpdateSELRITIX
 
         private void bwInstallMSI_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if ((Convert.ToInt32(e.Result) == 0))
+            // A failed worker has no result (reading it throws) and an aborted one leaves it null;
+            // msiexec that cannot be started gives its system error code.
+            Win32Exception startError = e.Error as Win32Exception;
+            int exitCode = (e.Error == null && e.Result != null) ? Convert.ToInt32(e.Result) : (startError != null ? startError.NativeErrorCode : -1);
+            if (exitCode == 0)
             {
                 Logger.Info("Installtion was sucessful...");
                 this.labelStatus.Text = Properties.Resources.INFO_INSTALLATION_SUCCESSFUL;
@@ -286,8 +290,8 @@ namespace UpdateSELRITIX
             }
             else
             {
-                Logger.Error("Installation failed with error code {0}: {1}", Convert.ToInt32(e.Result), OutlookTools.GetSystemMessage(Convert.ToInt32(e.Result)));
-                this.labelStatus.Text = string.Format(Properties.Resources.ERROR_INSTALLING_MSI + "{2}" + Properties.Resources.ERROR_FURTHER_DETAILS, "\r\n", OutlookTools.GetSystemMessage(Convert.ToInt32(e.Result)), "\r\n");
+                Logger.Error("Installation failed with error code {0}: {1}", exitCode, OutlookTools.GetSystemMessage(exitCode));
+                this.labelStatus.Text = string.Format(Properties.Resources.ERROR_INSTALLING_MSI + "{2}" + Properties.Resources.ERROR_FURTHER_DETAILS, "\r\n", OutlookTools.GetSystemMessage(exitCode), "\r\n");
 
                 this.linkLabelUpdateLog.Visible = this.linkLabelMSILog.Visible = true;
                 this.buttonCancel.Visible = false;

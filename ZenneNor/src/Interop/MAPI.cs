@@ -54,7 +54,8 @@ namespace ZenneNor.Interop
 			IntPtr unknown = Marshal.GetIUnknownForObject(folder.MAPIOBJECT);
 			IntPtr prop = IntPtr.Zero;
 			try {
-				Mapi.HrGetOneProp(unknown, propTag, out prop);
+				if (0 > Mapi.HrGetOneProp(unknown, propTag, out prop))
+					prop = IntPtr.Zero;
 				if (IntPtr.Zero == prop)
 					throw new COMException(string.Format("Property 0x{0:x8} not found", propTag));
 				return ((SPropValue)Marshal.PtrToStructure(prop, typeof(SPropValue))).Value;

@@ -6,13 +6,13 @@ namespace ZenneNor.Interop
 	public static class Mapi
 	{
 		/// <summary>
-		/// Failures are not reported through a return value, because the result is declared void.
+		/// Returns the HRESULT; on failure the property pointer is not to be used.
 		/// </summary>
 		[DllImport("MAPI32.DLL", CharSet = CharSet.Ansi)]
-		public static extern void HrGetOneProp(IntPtr pmp, uint ulPropTag, out IntPtr ppprop);
+		public static extern int HrGetOneProp(IntPtr pmp, uint ulPropTag, out IntPtr ppprop);
 
 		[DllImport("MAPI32.DLL", CharSet = CharSet.Ansi)]
-		public static extern void HrSetOneProp(IntPtr pmp, IntPtr pprop);
+		public static extern int HrSetOneProp(IntPtr pmp, IntPtr pprop);
 
 		/// <summary>
 		/// Frees buffers handed out by HrGetOneProp; every returned property must be released this

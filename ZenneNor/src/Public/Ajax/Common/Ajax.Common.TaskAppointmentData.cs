@@ -551,7 +551,7 @@ namespace ZenneNor.Public.Ajax.Common
         }
         [JsonName("confirmations")]
         [DefaultValue(null)]
-        [OXColumnID(221)]
+        [OXColumnID(226)]
         public object[] Confirmations
         {
             get

@@ -417,12 +417,9 @@ namespace ZenneNor.Public.Ajax.Common
 
         [JsonIgnore]
         private object[] confirmations;
-        /// <summary>
-        /// This shares column id 221 with Users, so selecting by column cannot tell the two apart.
-        /// </summary>
         [JsonName("confirmations")]
         [DefaultValue(null)]
-        [OXColumnID(221)]
+        [OXColumnID(226)]
         public object[] Confirmations
         {
             get { return confirmations; }

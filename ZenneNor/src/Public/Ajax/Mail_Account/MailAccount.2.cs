@@ -103,10 +103,7 @@ namespace ZenneNor.Public.Ajax.Mail_Account {
             set;
         }
 
-        /// <summary>
-        /// The JSON name ends with a space and is sent exactly as written.
-        /// </summary>
-        [JsonName("confirmed_spam ")]
+        [JsonName("confirmed_spam")]
         [OXColumnID(1013)]
         [DefaultValue(null)]
         public string Confirmed_spam {
@@ -114,10 +111,7 @@ namespace ZenneNor.Public.Ajax.Mail_Account {
             set;
         }
 
-        /// <summary>
-        /// The JSON name ends with a space and is sent exactly as written.
-        /// </summary>
-        [JsonName("confirmed_ham ")]
+        [JsonName("confirmed_ham")]
         [OXColumnID(1014)]
         [DefaultValue(null)]
         public string Confirmed_ham {
